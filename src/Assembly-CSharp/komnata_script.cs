@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class komnata_script : MonoBehaviour
+{
+	public SpriteRenderer svet;
+
+	public SpriteRenderer temnota;
+
+	public SpriteRenderer dom;
+
+	public Sprite sprite2;
+
+	private bool z;
+
+	private void Start()
+	{
+    }
+	private void Update()
+	{
+
+    }
+	private void OnTriggerEnter2D(Collider2D collider)
+	{
+		if ((bool)(Object)collider.GetComponent<Bullet>() && !z)
+		{
+			z = true;
+			temno();
+		}
+    }
+	private void temno()
+	{
+		svet.enabled = false;
+		temnota.enabled = true;
+		base.gameObject.GetComponent<SpriteRenderer>().sprite = sprite2;
+		dom.enabled = true;
+	}
+}

@@ -1,0 +1,175 @@
+using UnityEngine;
+
+public class rocket : MonoBehaviour
+{
+	private GameObject parent;
+	public GameObject Parent
+	{
+		get
+		{
+			return parent;
+		}
+		set
+		{
+			parent = value;
+		}
+	}
+	public bool isDirectable;
+
+	public float rocket_speed = 5f;
+
+	public float angle = 30f;
+
+	public float current_angle = 90f;
+	private GameObject character;
+	private GameObject vzriv;
+
+	private int stage = 1;
+	private Vector3 direction1;
+
+	private Vector3 direction2 = new Vector3(0f, 1f, 0f);
+
+	public float angular_speed = 1.2f;
+
+	private float x;
+
+	private float y;
+
+	private float x1;
+
+	private float y1;
+
+	public float dirX;
+
+	public float dirY;
+
+	private Vector3 pointer;
+	public GameObject SEE;
+	private GameObject see1;
+
+	public bool directable
+	{
+		set
+		{
+			isDirectable = value;
+		}
+	}
+
+	public float Rocket_speed
+	{
+		set
+		{
+			rocket_speed = value;
+		}
+	}
+
+	public Vector3 Direction2
+	{
+		set
+		{
+			direction2 = value;
+		}
+	}
+
+	private void Start()
+	{
+		vzriv = Resources.Load<GameObject>("ВЗРЫВ1");
+		current_angle = base.transform.rotation.eulerAngles.z;
+		angle = base.transform.rotation.eulerAngles.z;
+		character = GameObject.FindGameObjectWithTag("Player");
+		Invoke("Stage2", 1.2f);
+		see1 = Instantiate(SEE, transform.position, Quaternion.Euler(0f, 0f, 0f));
+    }
+
+	private void FixedUpdate()
+	{
+		if (isDirectable)
+		{
+			if (stage == 1)
+			{
+				direction1 = new Vector3(0f, 1f, 0f);
+				base.transform.position = Vector3.MoveTowards(base.transform.position, base.transform.position + direction1, rocket_speed * Time.deltaTime);
+			}
+			else if (stage == 2)
+			{
+				x1 = base.transform.position.x;
+				y1 = base.transform.position.y;
+				x = character.transform.position.x;
+				y = character.transform.position.y;
+				if (x < x1)
+				{
+					angle = -180f + Mathf.Atan((y - y1) / (x - x1)) / 3.1415f * 180f;
+				}
+				else
+				{
+					angle = Mathf.Atan((y - y1) / (x - x1)) / 3.1415f * 180f;
+				}
+				if (Mathf.Abs(angle - current_angle) > 2f)
+				{
+					if (current_angle < angle)
+					{
+						current_angle += angular_speed;
+					}
+					else
+					{
+						current_angle -= angular_speed;
+					}
+				}
+				base.transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
+				dirX = Mathf.Cos(base.transform.rotation.eulerAngles.z / 180f * 3.14159274f);
+				dirY = Mathf.Sin(base.transform.rotation.eulerAngles.z / 180f * 3.14159274f);
+				direction1 = new Vector3(dirX, dirY, 0f);
+				base.transform.position = Vector3.MoveTowards(base.transform.position, base.transform.position + direction1, rocket_speed * Time.fixedDeltaTime);
+			}
+		}
+		else if (!isDirectable)
+		{
+			base.transform.position = Vector3.MoveTowards(base.transform.position, base.transform.position + direction2, rocket_speed * Time.fixedDeltaTime);
+		}
+	}
+	private void Update()
+	{
+		pointer = Camera.main.WorldToScreenPoint(transform.position);
+		pointer.x = Mathf.Clamp(pointer.x, 70f, Screen.width - 70);
+		pointer.y = Mathf.Clamp(pointer.y, 70f, Screen.height - 70);
+		pointer = Camera.main.ScreenToWorldPoint(pointer);
+		pointer.z = 0;
+		see1.transform.position = pointer;
+	}
+	private void Stage2()
+	{
+		stage = 2;
+	}
+	private void destroyed_rocket()
+	{
+		Destroy(see1);
+		GameObject gameObject = Instantiate(vzriv, base.transform.position, Quaternion.Euler(0f, 0f, 0f));
+    }
+	private void OnTriggerEnter2D(Collider2D collider)
+	{
+		Unit component = collider.GetComponent<Unit>();
+		Bullet_block component2 = collider.GetComponent<Bullet_block>();
+		Enemy component3 = collider.GetComponent<Enemy>();
+		MASHINA component4 = collider.GetComponent<MASHINA>();
+		if ((bool)(Object)component2 || (bool)(Object)component4)
+		{
+			destroyed_rocket();
+			Object.Destroy(base.gameObject);
+        }
+		if ((bool)(Object)component && (Object)component.gameObject != (Object)parent)
+		{
+			destroyed_rocket();
+			Object.Destroy(base.gameObject);
+		}
+		if ((bool)(Object)component3)
+		{
+			destroyed_rocket();
+			Object.Destroy(base.gameObject);
+        }
+	}
+
+    private void OnDestroy()
+    {
+        Destroy(see1);
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class flyingobjects : MonoBehaviour
+{
+    Rigidbody2D rigi;
+    public GameObject destroyed;
+    bool destr;
+    void Start()
+    {
+        rigi = GetComponent<Rigidbody2D>();
+    }
+
+    void Update()
+    {
+
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        MASHINA m = collision.GetComponent<MASHINA>();
+
+        if (m && destr == false)
+        {
+            destr = true;
+            Instantiate(destroyed, transform.position, transform.rotation).layer = gameObject.layer;
+            Destroy(this.gameObject);
+        }
+    }
+}

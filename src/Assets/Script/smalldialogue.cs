@@ -1,0 +1,116 @@
+using System.Collections;
+using Assets.InputSystem;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.UI;
+
+public class smalldialogue : MonoBehaviour
+{
+    [SerializeField] 
+    public GameObject MEF;
+    [SerializeField] 
+    public GameObject NXPSD;
+    private int z;
+    private bool startdialogue;
+    public NodeT[] Node;
+    private int currentnode;
+    public AudioSource audioSource;
+    public AudioClip unspell;
+    public AudioClip mefspell;
+    public GameObject ebut;
+
+    protected virtual void OnTriggerEnter2D(Collider2D collider)
+    {
+        if (collider.GetComponent<CH_movement>())
+        {
+            z = 1;
+        }
+    }
+
+    private void Awake()
+    {
+        InitPlayerInput();
+    }
+
+    private void InitPlayerInput()
+    {
+        PlayerInputManager.PlayerInput.Menu.Apply.performed += context => Skip();
+    }
+
+    void Skip()
+    {
+        if (startdialogue)
+        {
+            if (currentnode+1 == Node.Length)
+            {
+
+                NXPSD.GetComponentInChildren<Text>().text = " ";
+                MEF.GetComponentInChildren<Text>().text = " ";
+                NXPSD.active = false;
+                MEF.active = false;
+                ebut.SetActive(false);
+            }
+            else
+            {
+                StopAllCoroutines();
+                currentnode++;
+                loaddialogue();
+            }
+        }
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        if (!startdialogue && z == 1)
+        {
+            startdialogue = true;
+            loaddialogue();
+        }
+    }
+
+    void loaddialogue()
+    {
+        if (!Node[currentnode].MainHero)
+        {
+            MEF.active = true;
+            NXPSD.active = false;
+            StartCoroutine(writingMEF());
+            NXPSD.GetComponentInChildren<Text>().text = " ";
+
+        }
+        else
+        {
+            NXPSD.active = true;
+            MEF.active = false;
+            StartCoroutine(writingNXPSD());
+            MEF.GetComponentInChildren<Text>().text = " ";
+        }
+    }
+
+    private System.Collections.IEnumerator writingNXPSD()
+    {
+        ebut.SetActive(false);
+        NXPSD.GetComponentInChildren<UnityEngine.UI.Text>().text = " ";
+        foreach (char c in Node[currentnode].Text)
+        {
+            NXPSD.GetComponentInChildren<Text>().text += c;
+            audioSource.PlayOneShot(unspell);
+            yield return new WaitForSeconds(0.02f);
+        }
+        ebut.SetActive(true);
+
+    }
+
+    private System.Collections.IEnumerator writingMEF()
+    {
+        ebut.SetActive(false);
+        MEF.GetComponentInChildren<UnityEngine.UI.Text>().text = " ";
+        foreach (char c in Node[currentnode].Text)
+        {
+            MEF.GetComponentInChildren<Text>().text += c;
+            audioSource.PlayOneShot(mefspell);
+            yield return new WaitForSeconds(0.02f);
+        }
+        ebut.SetActive(true);
+    }
+}

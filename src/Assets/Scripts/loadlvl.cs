@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class loadlvl : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Triggerv2 : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Assets.Static;
+
+public class cutsceneexit : MonoBehaviour
+{
+    public string SceneToGo = string.Empty;
+
+    public Slider bar;
+    public GameObject loadpan;
+
+    private void OnEnable()
+    {
+        
+        StartCoroutine(Assets.Static.GeneralFunctions.AsyncLoad(this, this.SceneToGo, this.loadpan, this.bar));
+    }
+}

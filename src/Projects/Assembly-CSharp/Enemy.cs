@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Enemy : MonoBehaviour
+{
+    private void Start()
+    {
+
+    }
+
+    private void Update()
+    {
+    }
+}

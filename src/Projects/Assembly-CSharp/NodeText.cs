@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class NodeText
+{
+    public string QuestText;
+    public ChildVariantText[] Variant;
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class fps_count : MonoBehaviour
+{
+    public GameObject txtFPS;
+    private Text txt;
+
+    private int i = 1;
+
+    private Color Yellow = new Color(1f, 1f, 0f, 0.8f);
+    private Color Red = new Color(1f, 0f, 0f, 0.8f);
+    private Color Green = new Color(0f, 1f, 0f, 0.8f);
+
+    void Start()
+    {
+        txt = txtFPS.GetComponent<Text>();
+    }
+
+    void Update()
+    {
+        if(i == 1)
+        {
+            fps();
+        }
+    }
+
+    void fps()
+    {
+        float num2 = 1.0f / Time.deltaTime;
+        txtFPS.GetComponent<Text>().text = Mathf.RoundToInt(num2).ToString();
+        if (num2 >= 25 && num2 < 50)
+        {
+            txt.color = Yellow;
+        }
+        else if (num2 < 25)
+        {
+            txt.color = Red;
+        }
+        else
+        {
+            txt.color = Green;
+        }
+        time();
+    }
+
+    void time()
+    {
+        i = 0;
+        Invoke("i1", 0.05f);
+    }
+
+    void i1()
+    {
+        i = 1;
+    }
+}
