@@ -1,4 +1,3 @@
-using Assets.General;
 
 using Assets.InputSystem;
 

@@ -1,4 +1,4 @@
-using Assets.General;
+using Assets.Static;
 using Assets.InputSystem;
 
 using System.Collections;

@@ -44,7 +44,7 @@ namespace Assets.Static
         }
         static void SetupScene(MonoBehaviour mb)
         {
-            mb.Invoke(nameof(SetupScene1), 0.5f);
+            SetupScene1();
         }
         static void SetupScene1()
         {

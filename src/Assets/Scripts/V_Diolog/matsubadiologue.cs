@@ -46,7 +46,7 @@ public class matsubadiologue : MonoBehaviour
                 NXPSD.SetActive(false);
                 MEF.SetActive(false);
                 ebut.SetActive(false);
-                player.GetComponent<cor>().last();
+                player.GetComponent<forDoroga>().last();
                 gameObject.GetComponent<matsubadiologue>().enabled = false;
             }
             else
