@@ -43,6 +43,7 @@ namespace UnityEngine
             time = realtime = fixedTime = 0; frame = 0; pendingScene = null; QuitCalled = false;
             active = new Scene { buildIndex = -1, name = "" };
             Time.timeScale = 1f;
+            FrameTime = 0.02f;
             PlayerPrefs.DeleteAll();
             Physics2D.contacts.Clear();
             InputSystem.Devices.Reset();
@@ -182,23 +183,28 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (var child in go.transform.children.ToList()) DestroyNow(child.gameObject);
-                foreach (var c in go.components.ToList()) DestroyNow(c);
-                go.transform.parent?.children.Remove(go.transform);
+                foreach (var c in go.components.ToList()) Finish(c);
+                go.transform.m_Parent?.children.Remove(go.transform);
                 objects.Remove(go);
             }
             else if (obj is Component c)
             {
-                if (c is MonoBehaviour mb && mb.awoken && c.gameObject.Live)
-                {
-                    if (mb.isActiveAndEnabled) Send(mb, "OnDisable");
-                    Send(mb, "OnDestroy");
-                }
+                Finish(c);
                 c.gameObject.components.Remove(c);
-                invokes.RemoveAll(i => i.owner == (object)c);
-                coroutines.RemoveAll(r => r.owner == (object)c);
             }
             obj.destroyed = true;
             obj.OnDestroyed();
+        }
+        static void Finish(Component c)
+        {
+            if (c is MonoBehaviour mb && mb.awoken && c.gameObject.Live)
+            {
+                if (mb.isActiveAndEnabled) Send(mb, "OnDisable");
+                Send(mb, "OnDestroy");
+            }
+            invokes.RemoveAll(i => i.owner == (object)c);
+            coroutines.RemoveAll(r => r.owner == (object)c);
+            c.destroyed = true;
         }
 
         internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
