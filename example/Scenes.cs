@@ -203,6 +203,7 @@ public static class Scenes
         hero.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
         hero.AddComponent<AudioSource>();
         hero.AddComponent<Animator>();
+        hero.AddComponent<UnityEngine.InputSystem.PlayerInput>();
         string[] names = { "Body", "AK", "Snipe", "Bazooka", "Laser", "ShotGun", "Glock", "UZI", "AK_FIRE", "shotgun_FIRE", "Bubble", "UZI_FIRE", "glock_FIRE" };
         var sprites = names.Select(n => Add<SpriteRenderer>(n, hero.transform)).ToArray();
         sprites[10].gameObject.AddComponent<Image>();
