@@ -62,6 +62,7 @@ public static class Scenes
         var blank = Host.Prefab("iskry");
         Host.Prefab("Bullet", root =>
         {
+            root.tag = "bullet";
             Add<SpriteRenderer>("Sprite", root.transform);
             root.AddComponent<BoxCollider2D>().isTrigger = true;
             var b = Blank(root.AddComponent<Bullet>());
@@ -70,9 +71,9 @@ public static class Scenes
         });
         Host.Prefab("Gilza", root =>
         {
+            root.tag = "gilza";
             root.AddComponent<Rigidbody2D>();
             Blank(root.AddComponent<Gilza>());
-            root.AddComponent<AutoDestroyGameObject>().time = 1f;
         });
         Host.Prefab("AMMO_CANVAS", root =>
         {
@@ -94,7 +95,7 @@ public static class Scenes
             root.AddComponent<BoxCollider2D>().isTrigger = true;
             root.AddComponent<rocket>().SEE = blank;
         });
-        Host.Prefab("died");
+        Host.Prefab("died", root => root.tag = "died");
         Host.Prefab("ammo", root =>
         {
             root.AddComponent<BoxCollider2D>().isTrigger = true;

@@ -82,24 +82,23 @@ namespace UnityEngine
 
         public static void Run(float seconds) => Step((int)Math.Round(seconds / FrameTime));
 
-        /// <summary>Steps frames: Start, FixedUpdate and physics, Update, Invoke, coroutines, LateUpdate, destroys, scene load.</summary>
+        /// <summary>Steps frames: FixedUpdate and physics, Update, Invoke, coroutines, LateUpdate, destroys, scene load.</summary>
         public static void Step(int frames = 1)
         {
             for (int n = 0; n < frames; n++)
             {
                 frame++;
-                foreach (var mb in Behaviours()) if (!mb.started && mb.awoken) { mb.started = true; Send(mb, "Start"); }
                 float dt = FrameTime * Time.timeScale;
                 time += dt; realtime += FrameTime; fixedTime += dt;
                 while (fixedTime >= Time.fixedDeltaTime - 1e-6)
                 {
                     fixedTime -= Time.fixedDeltaTime;
                     inFixed = true;
-                    foreach (var mb in Behaviours()) Send(mb, "FixedUpdate");
+                    Phase("FixedUpdate");
                     Physics2D.Simulate(Time.fixedDeltaTime);
                     inFixed = false;
                 }
-                foreach (var mb in Behaviours()) Send(mb, "Update");
+                Phase("Update");
                 foreach (var i in invokes.Where(i => i.due <= time + 1e-6).OrderBy(i => i.due).ToList())
                 {
                     if (!invokes.Contains(i)) continue;
@@ -108,7 +107,7 @@ namespace UnityEngine
                 }
                 foreach (var c in coroutines.ToList())
                     if (coroutines.Contains(c) && c.frame < frame && (c.realtime ? realtime : time) >= c.due - 1e-6) Advance(c);
-                foreach (var mb in Behaviours()) Send(mb, "LateUpdate");
+                Phase("LateUpdate");
                 foreach (var d in destroys.Where(d => d.due <= time + 1e-6).ToList()) { destroys.Remove(d); DestroyNow(d.obj); }
                 foreach (var op in loads.ToList())
                 {
@@ -117,6 +116,13 @@ namespace UnityEngine
                 }
                 if (pendingScene != null) { var s = pendingScene; pendingScene = null; Load(s); }
             }
+        }
+
+        /// <summary>Pending Starts run first, so a component made earlier in the frame starts before its first update.</summary>
+        static void Phase(string message)
+        {
+            foreach (var mb in Behaviours()) if (!mb.started && mb.awoken) { mb.started = true; Send(mb, "Start"); }
+            foreach (var mb in Behaviours()) if (mb.started) Send(mb, message);
         }
 
         internal static List<GameObject> Live() => objects.Where(g => g.Live).ToList();
