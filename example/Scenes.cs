@@ -98,10 +98,18 @@ public static class Scenes
         Host.Prefab("died", root => root.tag = "died");
         Host.Prefab("ammo", root =>
         {
+            root.tag = "ammo";
             root.AddComponent<BoxCollider2D>().isTrigger = true;
             root.AddComponent<AMMO>();
         });
         Host.Prefab("BOX", root => Box(root, 3));
+        Host.Prefab("enemy_bullet", root =>
+        {
+            root.AddComponent<BoxCollider2D>().isTrigger = true;
+            var b = root.AddComponent<enemyBullet>();
+            b.speed = 10f;
+            b.time = 3f;
+        });
     }
 
     /// <summary>A box that breaks after hp hits into a boxDestroyed of five parts.</summary>
