@@ -235,7 +235,7 @@ public class WorldTests
         Level(() => { runner = Thing<enemy2>(20f, 5f, false); car = Go("Car").AddComponent<enemyCar>(); car.transform.position = new Vector3(-20f, 0f); });
         Host.Run(1f);
         Assert.InRange(runner.transform.position.magnitude, 10f, 11f);
-        Assert.InRange(car.transform.position.x, -15f, -5f);
+        Assert.InRange(car.transform.position.x, -3f, -2f);
     }
 
     [Fact]
