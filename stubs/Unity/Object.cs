@@ -27,8 +27,9 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f) => Host.Destroy(obj, t);
         public static T Instantiate<T>(T original) where T : Object => (T)Host.Clone(original, null, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Host.Clone(original, position, rotation);
-        public static T FindObjectOfType<T>() where T : Object =>
-            Host.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault(c => !(c is Behaviour b) || b.isActiveAndEnabled);
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Host.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().Where(c => !(c is Behaviour b) || b.enabled).ToArray();
         internal virtual void OnDestroyed() { }
     }
 
