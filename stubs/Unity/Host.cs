@@ -52,10 +52,11 @@ namespace UnityEngine
         /// <summary>Registers a scene by name (build index in order of registration) with the code that builds it.</summary>
         public static void Scene(string name, Action build) => scenes.Add((name, build));
 
-        /// <summary>Registers a prefab under its Resources path; build fills the prefab's root, which never wakes.</summary>
+        /// <summary>Registers a prefab under its Resources path; build fills the prefab's root (it has a
+        /// RectTransform, so UI prefabs work too), which never wakes.</summary>
         public static GameObject Prefab(string path, Action<GameObject> build = null)
         {
-            var root = new GameObject(path.Split('/').Last()) { asset = true };
+            var root = new GameObject(path.Split('/').Last(), typeof(RectTransform)) { asset = true };
             build?.Invoke(root);
             return prefabs[path] = root;
         }
