@@ -140,4 +140,127 @@ public class CarTests
         Assert.True(clock.rocketa.activeSelf);
         Assert.False(clock.vert.activeSelf);
     }
+
+    static DorogaLvl5 Generator(float stage2)
+    {
+        var gen = Go("Road").AddComponent<DorogaLvl5>();
+        (gen.Player, gen.FirstChunk, gen.LastChunk, gen.timeToStage2) = (car.transform, Chunk(Go("First"), 20f), Chunk(Host.Prefab("last"), 20f), stage2);
+        (gen.ChunkPrefabs, gen.ChunkPrefabs2) = (new[] { Chunk(Host.Prefab("a"), 20f), Chunk(Host.Prefab("b"), 20f) }, new[] { Chunk(Host.Prefab("c"), 20f) });
+        gen.distance = 110f;
+        (gen.cpg, gen.cvc, gen.Mashina1) = (Go("Group").AddComponent<CinemachineTargetGroup>(), Go("Cam").AddComponent<CinemachineVirtualCamera>(), Host.Prefab("npsd"));
+        return gen;
+    }
+    static string[] Chunks() => Object.FindObjectsOfType<planeloader>().Select(c => c.name).ToArray();
+
+    [Fact]
+    public void RoadGeneratorsLayChunksAheadDropOldOnesAndChangeStage()
+    {
+        DorogaLvl5 gen = null;
+        CorLvl2 cor = null;
+        planePlacer plane = null;
+        Road(() =>
+        {
+            car.gameObject.AddComponent<timer>().enabled = false;
+            gen = Generator(1f);
+            cor = Go("Cor").AddComponent<CorLvl2>();
+            cor.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            (cor.transform.position, cor.distance) = (new Vector3(500f, 0f), 60f);
+            (cor.Player, cor.FirstChunk, cor.ChunkPrefabs, cor.LastChunk, cor.zamenaChunk) = (car.transform, Chunk(Go("CorFirst"), 20f), new[] { Chunk(Host.Prefab("cor"), 20f) }, Chunk(Host.Prefab("corlast"), 20f), Chunk(Host.Prefab("swap"), 20f));
+            plane = Go("Planes").AddComponent<planePlacer>();
+            (plane.Player, plane.FirstChunk, plane.ChunkPrefabs) = (car.transform, Chunk(Go("PlaneFirst"), 2f), new[] { Chunk(Host.Prefab("p0"), 2f), Chunk(Host.Prefab("p1"), 2f), Chunk(Host.Prefab("p2"), 2f) });
+        });
+        Host.Step(10);
+        Assert.False(gen.FirstChunk || plane.FirstChunk);
+        Assert.Equal(5, Chunks().Count(n => n == "a(Clone)" || n == "b(Clone)"));
+        Assert.Equal(5, Chunks().Count(n => n.StartsWith("p")));
+        Assert.Equal(2, Chunks().Count(n => n == "cor(Clone)"));
+        Host.Run(1f);
+        Assert.True(car.GetComponent<timer>().enabled);
+        Assert.Equal((15, 1), (gen.cvc.Priority, gen.cpg.m_Targets.Count));
+        Assert.Equal("npsd(Clone)", gen.cpg.m_Targets[0].target.name);
+        gen.stage3();
+        Assert.Contains("last(Clone)", Chunks());
+        Thing<Triggerv2>(500f, 0f);
+        Host.Step();
+        Assert.Contains("corlast(Clone)", Chunks());
+        Assert.Contains("swap(Clone)", Chunks());
+        Assert.False(cor.FirstChunk);
+    }
+
+    [Fact]
+    public void EBesideTheHelicopterJumpsAboardAndItsFlightEndsTheLevel()
+    {
+        vertoletqte heli = null;
+        Road(() =>
+        {
+            heli = Go("Helicopter").AddComponent<vertoletqte>();
+            heli.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            heli.transform.position = new Vector3(-5f, 10f);
+            (heli.gen, heli.canvas, heli.chel1, heli.cmb) = (Generator(100f), Go("QTE", null, false), Go("Rope"), Go("HeliCam").AddComponent<CinemachineVirtualCamera>());
+            Add<Slider>("Bar", heli.canvas.transform);
+            (heli.chel, heli.mash, heli.mashinaWWChel) = (Add<SpriteRenderer>("Man"), car.GetComponent<SpriteRenderer>(), new Sprite());
+            heli.chel.enabled = false;
+            var next = heli.gameObject.AddComponent<ChangeSceneTrigger>();
+            (next.SceneToGo, next.loadpan) = ("Level4", Go("Loading", null, false));
+            next.bar = Add<Slider>("LoadBar", next.loadpan.transform);
+        });
+        Assert.True(heli.canvas.activeSelf);
+        Assert.InRange(heli.canvas.GetComponentInChildren<Slider>().value, 0.7f, 0.8f);
+        Game.Key("e");
+        Assert.True(car.onvert && heli.chel.enabled);
+        Assert.Equal((heli.chel.transform, heli.chel1.transform, 20), (heli.gen.Player, heli.cmb.Follow, heli.cmb.Priority));
+        Assert.Same(heli.mashinaWWChel, car.GetComponent<SpriteRenderer>().sprite);
+        Assert.Contains("last(Clone)", Chunks());
+        var block = Thing<Bullet_block>(heli.transform.position.x + 2f, 10f);
+        Host.Run(0.2f);
+        Assert.Same(block.transform, heli.cmb.Follow);
+        Host.Run(5.1f);
+        Assert.Equal("Level4", Game.Scene);
+    }
+
+    [Fact]
+    public void StoppingAtTheCemeteryLoadsTheNextLevel()
+    {
+        Lvl3Trigger stop = null;
+        Road(() =>
+        {
+            stop = Thing<Lvl3Trigger>(0f, 0f);
+            stop.cmb = Go("Cemetery").AddComponent<CinemachineVirtualCamera>();
+            var next = car.gameObject.AddComponent<ChangeSceneTrigger>();
+            (next.SceneToGo, next.loadpan) = ("Level4", Go("Loading", null, false));
+            next.bar = Add<Slider>("LoadBar", next.loadpan.transform);
+        });
+        Host.Step();
+        Assert.Equal((11, false), (stop.cmb.Priority, car.enabled));
+        Host.Run(4.1f);
+        Assert.Equal("Level4", Game.Scene);
+    }
+
+    [Fact]
+    public void TheCarSmashesFlyingObjectsAndBarrelsAndItsWheelsTurn()
+    {
+        flyingobjects crate = null;
+        bochka barrel = null;
+        forRope rope = null;
+        Road(() =>
+        {
+            crate = Thing<flyingobjects>(3f, 0f);
+            crate.gameObject.layer = 5;
+            crate.destroyed = Host.Prefab("debris", r => r.tag = "debris");
+            barrel = Thing<bochka>(6f, 0f);
+            barrel.see1 = Go("Arrow");
+            Go("Camera", tag: "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
+            rope = Go("Rope").AddComponent<forRope>();
+            rope.t1 = car.koleso1.transform;
+        });
+        Assert.Equal(new Vector3(6f, 0f), barrel.see1.transform.position);
+        car.speed = 30f;
+        Host.Step();
+        Assert.Equal(rope.transform.position, car.koleso1.transform.position);
+        Assert.InRange(car.koleso1.transform.eulerAngles.z, 320f, 330f);
+        Host.Run(2f);
+        Assert.Equal(5, GameObject.FindGameObjectWithTag("debris").layer);
+        Assert.False(crate || barrel || car);
+    }
 }
+
