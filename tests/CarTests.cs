@@ -99,7 +99,7 @@ public class CarTests
         Assert.Null(Object.FindObjectOfType<InvokeDS>());
     }
 
-    static planeloader Chunk(GameObject root, float length)
+    public static planeloader Chunk(GameObject root, float length)
     {
         var c = root.AddComponent<planeloader>();
         (c.Begin, c.End) = (Go("Begin", root.transform).transform, Go("End", root.transform).transform);
