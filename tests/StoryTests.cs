@@ -154,4 +154,148 @@ public class StoryTests
         ((ScriptPlayable<TextBehaviour>)mixer.GetInput(0)).GetBehaviour().ProcessFrame(mixer.GetInput(0), default, line);
         Assert.Equal("First", line.text);
     }
+
+    static T Talk<T>(float x = 5f) where T : Component
+    {
+        var t = Thing<T>(x, 0f);
+        foreach (var f in typeof(T).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.GetValue(t) == null))
+            f.SetValue(t, Panel(f.Name, null, false));
+        return t;
+    }
+    static void Enter(Component zone) { Hero.transform.position = zone.transform.position; Host.Step(); }
+
+    [Fact]
+    public void SmallDialogueStartsInItsZoneAndGoesOnWithApply()
+    {
+        smalldialogue d = null;
+        Level(() => { d = Talk<smalldialogue>(); d.Node = Lines(("Hi", false, 0f), ("Yo", true, 0f)); });
+        Enter(d);
+        Host.Run(0.1f);
+        Assert.Equal((true, " Hi", true), (d.MEF.activeSelf, Say(d.MEF), d.ebut.activeSelf));
+        PlayerInputManager.OpenMenu();
+        Game.Key("enter");
+        Host.Run(0.1f);
+        Assert.Equal((false, " Yo"), (d.MEF.activeSelf, Say(d.NXPSD)));
+        Game.Key("enter");
+        Assert.False(d.NXPSD.activeSelf || d.ebut.activeSelf);
+    }
+
+    [Fact]
+    public void MatsubaDialogueGoesOnWithFAndLaysTheRoadsLastChunkAtTheEnd()
+    {
+        matsubadiologue d = null;
+        Level(() =>
+        {
+            var road = Hero.AddComponent<forDoroga>();
+            (road.Player, road.FirstChunk, road.ChunkPrefabs, road.LastChunk) = (Hero.transform, CarTests.Chunk(Go("First"), 100f), new planeloader[0], CarTests.Chunk(Host.Prefab("last"), 20f));
+            d = Talk<matsubadiologue>(50f);
+            (d.player, d.Node) = (Hero, Lines(("Hello", false, 0f), ("Yo", true, 0f)));
+        });
+        Assert.InRange(Say(d.MEF).Length, 1, 4);
+        Game.Key("f");
+        Assert.Equal(("Hello", true), (Say(d.MEF), d.ebut.activeSelf));
+        Game.Key("f");
+        Host.Run(0.1f);
+        Assert.Equal(("Yo", false), (Say(d.NXPSD), d.MEF.activeSelf));
+        Game.Key("f");
+        Assert.Equal((false, false), (d.NXPSD.activeSelf, d.enabled));
+        Assert.Equal(new Vector3(100f, 0f), Object.FindObjectsOfType<planeloader>().Single(c => c.name == "last(Clone)").transform.position);
+    }
+
+    [Fact]
+    public void MonologueShowsTheHerosBubbleLineByLine()
+    {
+        monologue m = null;
+        Level(() => { m = Talk<monologue>(); m.Node = Lines(("One", true, 0.5f), ("Two", true, 0.5f)); });
+        var bubble = Hero.transform.GetChild(10).gameObject;
+        Enter(m);
+        Host.Run(0.2f);
+        Assert.Equal((true, "One"), (bubble.activeSelf, Say(bubble)));
+        Host.Run(0.5f);
+        Assert.Equal("Two", Say(bubble));
+        Host.Run(0.5f);
+        Assert.False(bubble.activeSelf || m);
+    }
+
+    [Fact]
+    public void RadioRingsThenPlaysTheCallLineByLineAndFHurriesIt()
+    {
+        radio r = null;
+        Level(() => { r = Talk<radio>(); (r.mefanim, r.Node) = (r.gameObject.AddComponent<Animator>(), Lines(("Call me", false, 3f), ("Ok", true, 3f), ("", false, 0f))); });
+        Enter(r);
+        Assert.True(r.phone.activeSelf);
+        Assert.Contains(r.radiocall, r.audioSource.oneShots);
+        Host.Run(5.3f);
+        Assert.Equal((false, true, "Call me"), (r.phone.activeSelf, r.MEF.activeSelf, Say(r.MEF)));
+        Game.Key("f");
+        Host.Run(0.2f);
+        Assert.Equal((true, "...", "Ok"), (r.NXPSD.activeSelf, Say(r.MEF), Say(r.NXPSD)));
+        Game.Key("f");
+        Host.Run(0.2f);
+        Assert.Equal("areaend", r.mefanim.state);
+        Host.Run(2f);
+        Assert.False(r.MEF.activeSelf || r);
+    }
+
+    [Fact]
+    public void RadioDropTypesItsPhrasesAndFSkipsThemToTheEnd()
+    {
+        radiodrop r = null;
+        Level(() => { r = Talk<radiodrop>(); (r.NXPSD, r.mefanim, r.Node) = (r.GetComponent<SpriteRenderer>(), r.gameObject.AddComponent<Animator>(), new[] { "Drop it", "Now" }); });
+        Enter(r);
+        Assert.True(!r.NXPSD.enabled && r.ebut.activeSelf && r.MEF.activeSelf);
+        Game.Key("f");
+        Assert.Equal("Drop it", Say(r.MEF));
+        Game.Key("f");
+        Host.Run(0.2f);
+        Assert.Equal(" Now", Say(r.MEF));
+        Game.Key("f");
+        Assert.Equal("areaend", r.mefanim.state);
+        Host.Run(1f);
+        Assert.False(r.MEF.activeSelf || r.ebut.activeSelf || r);
+    }
+
+    [Fact]
+    public void SurrealWordCloudsAppearTypeAndFade()
+    {
+        surrealmonologue s = null;
+        Level(() =>
+        {
+            s = Talk<surrealmonologue>();
+            s.surrealRef = Host.Prefab("cloud", c => { c.AddComponent<Animator>(); Add<Text>("Words", c.transform); });
+            s.Node = new[] { "Why", "Who" }.Select(w => new Imageparameters { message = w, width = 100f, height = 50f, font = 20, time = 0.5f }).ToArray();
+        });
+        Enter(s);
+        Host.Run(0.2f);
+        var first = Object.FindObjectsOfType<Animator>().First(a => a.name == "cloud(Clone)");
+        Assert.Equal((true, " Why", new Vector2(100f, 50f)), (s.canvasforparent.activeSelf, Say(first.gameObject), ((RectTransform)first.transform).sizeDelta));
+        Assert.Same(s.canvasforparent.transform, first.transform.parent);
+        Host.Run(0.5f);
+        Assert.Equal(2, Object.FindObjectsOfType<Animator>().Count(a => a.name == "cloud(Clone)"));
+        Host.Run(3.5f);
+        Assert.Equal("disappear", first.state);
+        Host.Run(0.3f);
+        Assert.False(first);
+    }
+
+    [Fact]
+    public void PickingUpAWeaponUnlocksItShowsItsButtonAndTheHeroSaysALine()
+    {
+        podborwep p = null;
+        Level(() =>
+        {
+            p = Talk<podborwep>();
+            (p.Player, p.activatewep, p.puk, p.Node) = (Hero, 1, p.GetComponent<SpriteRenderer>(), Lines(("Got it", true, 0.5f)));
+            p.wmb = Go("Menus").AddComponent<WeapMenu>();
+            (p.wmb.butak, p.wmb.butglock, p.wmb.butsnipe, p.wmb.butbazooka, p.wmb.butuzi, p.wmb.WeaponMenu) = (Go("A"), Go("G"), Go("S"), Go("B"), Go("U", null, false), Go("M", null, false));
+        });
+        PlayerPrefs.SetInt("UZIUNLOCKED", 0);
+        Enter(p);
+        Host.Run(0.2f);
+        Assert.Equal((true, false, true, 1), (p.textannot.activeSelf, p.puk.enabled, p.wmb.butuzi.activeSelf, PlayerPrefs.GetInt("UZIUNLOCKED")));
+        Assert.Equal("Got it", Say(p.NXPSD));
+        Host.Run(0.5f);
+        Assert.False(p.NXPSD.activeSelf || p || p.textannot);
+    }
 }
+
