@@ -184,6 +184,7 @@ public static class Scenes
             ("Restart", pause.RestartLevel), ("SettingsButton", pause.ToSettingsMenu) })
             Add<Button>(name, pause.MainMenu.transform).onClick.AddListener(() => click());
         Add<Button>("BackButton", pause.SettingsMenu.transform).onClick.AddListener(pause.ToMenuPause);
+        pause.MainMenu.AddComponent<selectedButton>().firstSelected = pause.MainMenu.transform.Find("Resume").gameObject;
 
         DeathScreen();
         Hero(Vector3.zero).GetComponent<Rigidbody2D>().gravityScale = 0f; // no ground is simulated

@@ -133,6 +133,8 @@ public class HeroTests
         Game.Key("<Mouse>/leftButton");
         Assert.Equal(before + 5, Count("bullet"));
         Assert.Equal("19", Ammo);
+        Host.Run(0.3f);
+        Assert.Equal(before, Count("bullet"));
         Game.Key("5");
         Host.Run(0.2f);
         Game.Key("<Mouse>/leftButton");

@@ -150,7 +150,7 @@ public class MenuTests
         Game.Start(Level1, "Level1", "MainMenu");
         var pause = Game.Find<PauseMenu>();
         Game.Key("escape");
-        Assert.Equal((true, 0f), (pause.Panel.activeSelf, Time.timeScale));
+        Assert.Equal((true, 0f, "Resume"), (pause.Panel.activeSelf, Time.timeScale, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name));
         Game.Click(pause.MainMenu, "SettingsButton");
         Assert.True(pause.SettingsMenu.activeSelf && !pause.MainMenu.activeSelf);
         Game.Click(pause.SettingsMenu, "BackButton");
