@@ -187,6 +187,13 @@ public class CarTests
         Assert.False(cor.FirstChunk);
     }
 
+    static void NextLevel(GameObject on)
+    {
+        var next = on.AddComponent<ChangeSceneTrigger>();
+        (next.SceneToGo, next.loadpan) = ("Level4", Go("Loading", null, false));
+        next.bar = Add<Slider>("LoadBar", next.loadpan.transform);
+    }
+
     [Fact]
     public void EBesideTheHelicopterJumpsAboardAndItsFlightEndsTheLevel()
     {
@@ -200,9 +207,7 @@ public class CarTests
             Add<Slider>("Bar", heli.canvas.transform);
             (heli.chel, heli.mash, heli.mashinaWWChel) = (Add<SpriteRenderer>("Man"), car.GetComponent<SpriteRenderer>(), new Sprite());
             heli.chel.enabled = false;
-            var next = heli.gameObject.AddComponent<ChangeSceneTrigger>();
-            (next.SceneToGo, next.loadpan) = ("Level4", Go("Loading", null, false));
-            next.bar = Add<Slider>("LoadBar", next.loadpan.transform);
+            NextLevel(heli.gameObject);
         });
         Assert.True(heli.canvas.activeSelf);
         Assert.InRange(heli.canvas.GetComponentInChildren<Slider>().value, 0.7f, 0.8f);
@@ -226,9 +231,7 @@ public class CarTests
         {
             stop = Thing<Lvl3Trigger>(0f, 0f);
             stop.cmb = Go("Cemetery").AddComponent<CinemachineVirtualCamera>();
-            var next = car.gameObject.AddComponent<ChangeSceneTrigger>();
-            (next.SceneToGo, next.loadpan) = ("Level4", Go("Loading", null, false));
-            next.bar = Add<Slider>("LoadBar", next.loadpan.transform);
+            NextLevel(car.gameObject);
         });
         Host.Step();
         Assert.Equal((11, false), (stop.cmb.Priority, car.enabled));
