@@ -69,7 +69,6 @@ namespace UnityEngine.InputSystem
 
         public struct CompositeSyntax
         {
-            internal InputAction action;
             internal List<(string part, string path)> parts;
             public CompositeSyntax With(string name, string binding)
             {
@@ -102,7 +101,7 @@ namespace UnityEngine.InputSystem
         {
             var b = new Binding { composite = composite, parts = new List<(string, string)>() };
             bindings.Add(b);
-            return new CompositeSyntax { action = this, parts = b.parts };
+            return new CompositeSyntax { parts = b.parts };
         }
 
         /// <summary>Enabling takes the controls' present state without raising anything.</summary>
@@ -185,7 +184,6 @@ namespace UnityEngine.InputSystem
             actions.Add(a);
             return a;
         }
-        public InputAction FindAction(string actionName) => actions.FirstOrDefault(a => a.name == actionName);
         public void Enable() { isEnabled = true; actions.ForEach(a => a.Enable()); }
         public void Disable() { isEnabled = false; actions.ForEach(a => a.Disable()); }
     }
@@ -199,7 +197,6 @@ namespace UnityEngine.InputSystem
             actionMaps.Add(m);
             return m;
         }
-        public InputActionMap FindActionMap(string name) => actionMaps.FirstOrDefault(m => m.name == name);
         public void Enable() => actionMaps.ForEach(m => m.Enable());
         public void Disable() => actionMaps.ForEach(m => m.Disable());
         internal override void OnDestroyed() => Disable();
