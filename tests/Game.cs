@@ -29,6 +29,7 @@ public static class Game
     public static void Key(string key) { Down(key); Up(key); }
 
     public static void Click(GameObject panel, string button) => panel.transform.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+    public static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
     public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     public static void NoErrors() => Assert.Empty(Host.Errors);
 }

@@ -21,7 +21,6 @@ public class HeroTests
         body = hero.GetComponent<Rigidbody2D>();
     }
 
-    static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
     static string Ammo => GameObject.FindObjectOfType<ammo_canvas>().GetComponentInChildren<TMP_Text>().text;
     static int Shots(AudioClip clip) => hero.FXSource.oneShots.Count(c => c == clip);
 
@@ -93,7 +92,7 @@ public class HeroTests
         Level();
         Add<damage>("Blade").gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         Host.Step();
-        Assert.True(Count("died") > 0);
+        Assert.True(Game.Count("died") > 0);
         Assert.False(hero.gameObject.activeSelf || GameObject.FindGameObjectWithTag("canvaswithmenus").GetComponent<PauseMenu>().enabled);
         var death = GameObject.FindGameObjectWithTag("death").transform.GetChild(0).gameObject;
         Assert.False(death.activeSelf);
@@ -125,16 +124,16 @@ public class HeroTests
         int ak = Shots(gun.AK_SHOT);
         Assert.InRange(ak, 4, 6);
         Assert.Equal((20 - ak).ToString(), Ammo);
-        Assert.Equal(ak, Count("gilza"));
+        Assert.Equal(ak, Game.Count("gilza"));
         Host.Run(2.5f);
         Game.Key("3");
         Host.Run(1.2f);
-        int before = Count("bullet");
+        int before = Game.Count("bullet");
         Game.Key("<Mouse>/leftButton");
-        Assert.Equal(before + 5, Count("bullet"));
+        Assert.Equal(before + 5, Game.Count("bullet"));
         Assert.Equal("19", Ammo);
         Host.Run(0.3f);
-        Assert.Equal(before, Count("bullet"));
+        Assert.Equal(before, Game.Count("bullet"));
         Game.Key("5");
         Host.Run(0.2f);
         Game.Key("<Mouse>/leftButton");
@@ -150,9 +149,9 @@ public class HeroTests
         Level(() => { var s = Game.Find<Ch_Shooting>(); s.setAmmo = true; s.GlockAmmo = 0; });
         Game.Key("2");
         Host.Run(0.5f);
-        int bullets = Count("bullet");
+        int bullets = Game.Count("bullet");
         Game.Key("<Mouse>/leftButton");
-        Assert.Equal((1, bullets, "0"), (Shots(gun.NO_AMMO), Count("bullet"), Ammo));
+        Assert.Equal((1, bullets, "0"), (Shots(gun.NO_AMMO), Game.Count("bullet"), Ammo));
     }
 
     [Fact]
@@ -214,7 +213,7 @@ public class HeroTests
     [Fact]
     public void AnAmmoBoxAddsAmmoToEveryWeapon()
     {
-        Level(() => Instantiate(Resources.Load<AMMO>("ammo")));
+        Level(() => { Object.Instantiate(Resources.Load<AMMO>("ammo")); });
         Host.Step();
         Assert.Equal("27", Ammo);
         Assert.Null(Game.Find<AMMO>());
@@ -224,6 +223,4 @@ public class HeroTests
         Game.Key("6");
         Assert.Equal("1000", Ammo);
     }
-
-    static void Instantiate(Object o) => Object.Instantiate(o);
 }

@@ -19,7 +19,6 @@ public class WorldTests
         return Blank(go.AddComponent<T>());
     }
     public static void Spawn(string prefab, Component at) { Object.Instantiate(Resources.Load<GameObject>(prefab), at.transform.position, Quaternion.identity); Host.Step(); }
-    static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
     [Fact]
     public void BoxCracksOnTheFirstHitAndBreaksIntoPiecesThatMayDropAmmo()
@@ -35,13 +34,13 @@ public class WorldTests
         Assert.Null(Game.Find<box>());
         var pieces = Game.Find<boxDestroyed>();
         Assert.InRange(pieces.part1.GetComponent<Rigidbody2D>().velocity.y, 0.3f, 0.6f);
-        Assert.Equal((400f, 1), (pieces.part1.GetComponent<Rigidbody2D>().angularVelocity, Count("ammo")));
+        Assert.Equal((400f, 1), (pieces.part1.GetComponent<Rigidbody2D>().angularVelocity, Game.Count("ammo")));
         Host.Run(10f);
         Assert.Null(Game.Find<boxDestroyed>());
         Random.InitState(0);
         Object.Instantiate(b.destrBox);
         Host.Step();
-        Assert.Equal(1, Count("ammo"));
+        Assert.Equal(1, Game.Count("ammo"));
     }
 
     [Fact]
@@ -51,13 +50,13 @@ public class WorldTests
         Level(() => { spawner = Thing<boxSpawn>(10f); other = Thing<boxSpawn>(-10f); });
         Spawn("Bullet", spawner);
         Spawn("Bullet", spawner);
-        Assert.Equal(1, Count("888"));
+        Assert.Equal(1, Game.Count("888"));
         Spawn("Bullet", spawner);
         var boxes = GameObject.FindGameObjectsWithTag("888");
         Assert.Equal(new Vector3(10f, 15f), boxes.Last().transform.position);
         Assert.NotNull(boxes.Last().GetComponent<boxSpawn>());
         Spawn("ВЗРЫВ1", other);
-        Assert.Equal(3, Count("888"));
+        Assert.Equal(3, Game.Count("888"));
     }
 
     [Fact]
@@ -83,7 +82,7 @@ public class WorldTests
         Assert.Equal((1, true), (radio.GetComponent<Animator>().GetInteger("magn_state"), radio.music.isPlaying));
         Assert.Equal((false, radar.gray), (radar.camera1.GetComponent<SCRIPT_FOR_LASER>().enabled, radar.blink.sprite));
         Assert.False(radar.projector);
-        Assert.Equal(2, Count("sdp"));
+        Assert.Equal(2, Game.Count("sdp"));
     }
 
     static GameObject Prefab(string path, string tag) => Host.Prefab(path, r => r.tag = tag);
@@ -176,7 +175,7 @@ public class WorldTests
         Level(() => Add<ParticleSystem>("Smoke").gameObject.AddComponent<smoke_collision>());
         var smoke = Game.Find<smoke_collision>();
         typeof(smoke_collision).GetMethod("OnParticleCollision", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(smoke, new object[] { Hero.gameObject });
-        Assert.Equal(1, Count("died"));
+        Assert.Equal(1, Game.Count("died"));
     }
 
     static Enemy1 Soldier(float x)
@@ -213,7 +212,7 @@ public class WorldTests
         Assert.NotNull(Game.Find<enemyBullet>());
         Host.Run(1f);
         Assert.True(e.GetComponent<Rigidbody2D>().velocity.y > 100f);
-        Assert.True(Count("died") > 0);
+        Assert.True(Game.Count("died") > 0);
     }
 
     [Fact]
@@ -225,7 +224,7 @@ public class WorldTests
         Spawn("ВЗРЫВ1", blown);
         Spawn("Bullet", runner);
         Assert.False(shot || blown || runner);
-        Assert.Equal(5, Count("corpse"));
+        Assert.Equal(5, Game.Count("corpse"));
     }
 
     [Fact]
@@ -282,9 +281,9 @@ public class WorldTests
         Assert.Same(cam.red, cam.blink.sprite);
         Assert.InRange(cam.transform.eulerAngles.z, 224f, 226f);
         Host.Run(4f);
-        Assert.Equal(1, Count("drone"));
+        Assert.Equal(1, Game.Count("drone"));
         Host.Run(5f);
-        Assert.Equal(2, Count("drone"));
+        Assert.Equal(2, Game.Count("drone"));
         Assert.Equal(new Vector3(10f, 10f), GameObject.FindGameObjectWithTag("drone").transform.position);
     }
 
@@ -299,11 +298,11 @@ public class WorldTests
         });
         var instvert = typeof(skills).GetMethod("instvert", BindingFlags.Instance | BindingFlags.NonPublic);
         instvert.Invoke(sk, new object[] { 1 });
-        int boxes = Count("888");
+        int boxes = Game.Count("888");
         instvert.Invoke(sk, new object[] { 2 });
         Host.Run(2f);
         Assert.Equal(10, Game.Find<vertolet>().GetComponent<AudioSource>().oneShots.Count);
-        Assert.Equal(boxes + 4, Count("888"));
+        Assert.Equal(boxes + 4, Game.Count("888"));
     }
 
     [Fact]
@@ -318,7 +317,7 @@ public class WorldTests
             Object.Instantiate(Resources.Load<GameObject>("ammo"), new Vector3(3f, 0f), Quaternion.identity);
         });
         Host.Run(0.5f);
-        Assert.Equal(0, Count("ammo"));
+        Assert.Equal(0, Game.Count("ammo"));
         Assert.Contains(mate.opa, mate.GetComponent<AudioSource>().oneShots);
         Assert.True(mate.GetComponent<Rigidbody2D>().velocity.y > 100f);
         Assert.True(mate.transform.position.x > 3f);
