@@ -27,6 +27,15 @@ public static class Game
     public static void Down(string key) { Host.Press(Path(key)); Host.Step(); }
     public static void Up(string key) { Host.Release(Path(key)); Host.Step(); }
     public static void Key(string key) { Down(key); Up(key); }
+    public static bool Walks()
+    {
+        var hero = GameObject.FindGameObjectWithTag("Player").transform;
+        float x = hero.position.x;
+        Down("d");
+        Host.Run(0.2f);
+        Up("d");
+        return hero.position.x > x;
+    }
 
     public static void Click(GameObject panel, string button) => panel.transform.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
     public static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;

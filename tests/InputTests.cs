@@ -151,7 +151,7 @@ public class InputTests
     [Fact]
     public void PromptShowsInTheZoneWithTheDevicesSpritesAndBlinks()
     {
-        var zone = Zone<lorddialogtominigame>(z => z.dialogpan = Go("Dialog", null, false));
+        var zone = Zone<finifshlvl>(z => Go("finallvlscrn", Go("Finish", tag: "fls").transform, false));
         var prompt = zone.buttonImage;
         Assert.True(prompt.gameObject.activeSelf);
         Assert.StartsWith("E", prompt.sprite.name);
@@ -229,6 +229,7 @@ public class InputTests
         Assert.False(dom.dom.activeSelf);
         Assert.Null(dom.GetComponent<BoxCollider2D>());
         Assert.Contains(dom.fin, dom.audioSource.oneShots);
+        Assert.True(Game.Walks());
     }
 
     [Fact]
@@ -275,8 +276,8 @@ public class InputTests
             z.animator = z.gameObject.AddComponent<Animator>();
             var lord = Blank(z.gameObject.AddComponent<lorddialogtominigame>());
             lord.dialogpan = Go("LordDialog", null, false);
-            Blank(z.gameObject.AddComponent<finifshlvl>()).buttonImage = z.buttonImage;
-            lord.buttonImage = z.buttonImage;
+            foreach (TargetObject t in new TargetObject[] { lord, z.gameObject.AddComponent<finifshlvl>() })
+                (t.buttonImage, t.keyboardImage, t.gamepadImage) = (z.buttonImage, z.keyboardImage, z.gamepadImage);
         });
         Assert.Equal("open", lift.animator.state);
         Game.Key("e");

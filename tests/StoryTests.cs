@@ -42,9 +42,13 @@ public class StoryTests
     }
 
     [Fact]
-    public void DialogWithASceneLoadsItThroughTheLoadingScreenAndTabSkipsAll()
+    public void TabSkipsAllOfADialogAndLoadsItsSceneThroughTheLoadingScreen()
     {
         DIALOG d = null;
+        Level(() => d = Dialog("-"));
+        Game.Key("tab");
+        Assert.Equal((false, true), (d.gameObject.activeSelf, d.canvas.activeSelf));
+        Assert.True(Game.Walks());
         Level(() => d = Dialog("Level2"));
         Game.Key("tab");
         Assert.True(d.canvas.activeSelf && d.loadpan.activeSelf);
@@ -165,18 +169,17 @@ public class StoryTests
     static void Enter(Component zone) { Hero.transform.position = zone.transform.position; Host.Step(); }
 
     [Fact]
-    public void SmallDialogueStartsInItsZoneAndGoesOnWithApply()
+    public void SmallDialogueStartsInItsZoneAndGoesOnWithF()
     {
         smalldialogue d = null;
         Level(() => { d = Talk<smalldialogue>(); d.Node = Lines(("Hi", false, 0f), ("Yo", true, 0f)); });
         Enter(d);
         Host.Run(0.1f);
         Assert.Equal((true, " Hi", true), (d.MEF.activeSelf, Say(d.MEF), d.ebut.activeSelf));
-        PlayerInputManager.OpenMenu();
-        Game.Key("enter");
+        Game.Key("f");
         Host.Run(0.1f);
         Assert.Equal((false, " Yo"), (d.MEF.activeSelf, Say(d.NXPSD)));
-        Game.Key("enter");
+        Game.Key("f");
         Assert.False(d.NXPSD.activeSelf || d.ebut.activeSelf);
     }
 

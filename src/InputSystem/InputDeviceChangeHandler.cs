@@ -20,7 +20,7 @@ namespace Assets.Scripts.InputSystem
         public Sprite[] keyboardImage;
         byte pic = 0;
         bool gamepad = false;
-        void Start()
+        protected virtual void Start()
         {
             PlayerInput playerInput = FindObjectOfType<PlayerInput>();
 

@@ -127,8 +127,6 @@ public class Input : IDisposable
         m_Car_Interaction.AddBinding("<Keyboard>/e");
         // Menu
         m_Menu = asset.AddActionMap("Menu");
-        m_Menu_Apply = m_Menu.AddAction("Apply", InputActionType.Button);
-        m_Menu_Apply.AddBinding("<Keyboard>/enter");
         m_Menu_Close = m_Menu.AddAction("Close", InputActionType.Button);
         m_Menu_Close.AddBinding("<Keyboard>/escape");
     }
@@ -356,13 +354,11 @@ public class Input : IDisposable
 
     // Menu
     private readonly InputActionMap m_Menu;
-    private readonly InputAction m_Menu_Apply;
     private readonly InputAction m_Menu_Close;
     public struct MenuActions
     {
         private Input m_Wrapper;
         public MenuActions(Input wrapper) { m_Wrapper = wrapper; }
-        public InputAction Apply => m_Wrapper.m_Menu_Apply;
         public InputAction Close => m_Wrapper.m_Menu_Close;
         public InputActionMap Get() { return m_Wrapper.m_Menu; }
         public void Enable() { Get().Enable(); }

@@ -34,7 +34,7 @@ public class smalldialogue : MonoBehaviour
 
     private void InitPlayerInput()
     {
-        PlayerInputManager.PlayerInput.Menu.Apply.performed += context => Skip();
+        PlayerInputManager.PlayerInput.Player.DialogonGame.performed += context => Skip();
     }
 
     void Skip()

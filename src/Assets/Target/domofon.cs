@@ -62,6 +62,7 @@ public class domofon : TargetObject
         else if (Enter && answer.text.Length == a.Length && answer.text == a && Enable)
         {
             Enable = false;
+            PlayerInputManager.CloseDomofon();
             text2.GetComponent<Text>().text = " ";
             
             audioSource.PlayOneShot(fin);

@@ -9,8 +9,9 @@ public class finifshlvl : TargetObject
 
 {
     private  GameObject pan;
-    void Start()
+    protected override void Start()
     {
+        base.Start();
         pan = GameObject.FindGameObjectWithTag("fls");
         pan = pan.transform.Find("finallvlscrn").gameObject;
     }

@@ -83,7 +83,7 @@ public class DIALOG : MonoBehaviour
 
     private void SkipAll()
     {
-        if (scn != null)
+        if (scn != "-")
         {
             canvas.SetActive(true);
             nextlevel();
@@ -91,6 +91,7 @@ public class DIALOG : MonoBehaviour
         }
 
         gameObject.SetActive(false);
+        PlayerInputManager.CloseDialog();
 
         if (canvas != null)
         {
