@@ -38,7 +38,14 @@ public class StoryTests
         Assert.Equal(("Yo", " "), (Say(d.NXPSD), Say(d.MEF)));
         Assert.Equal((1, 2), (d.audioSource.oneShots.Count(c => c == d.anotherclip), d.audioSource.oneShots.Count(c => c == d.nxpsdclip)));
         Game.Key("space");
+        Host.Run(0.2f);
+        Assert.Equal("Bye", Say(d.MEF));
+        Game.Key("space");
         Assert.Equal((false, true, true), (d.gameObject.activeSelf, d.canvas.activeSelf, PlayerInputManager.PlayerInput.Player.enabled));
+        Level(() => { d = Dialog("-"); d.Node = d.Node.Take(1).ToArray(); });
+        Host.Run(0.3f);
+        Game.Key("space");
+        Assert.False(d.gameObject.activeSelf);
     }
 
     [Fact]
@@ -202,6 +209,7 @@ public class StoryTests
         Assert.Equal(("Yo", false), (Say(d.NXPSD), d.MEF.activeSelf));
         Game.Key("f");
         Assert.Equal((false, false), (d.NXPSD.activeSelf, d.enabled));
+        Game.Key("f");
         Assert.Equal(new Vector3(100f, 0f), Object.FindObjectsOfType<planeloader>().Single(c => c.name == "last(Clone)").transform.position);
     }
 
@@ -224,7 +232,7 @@ public class StoryTests
     public void RadioRingsThenPlaysTheCallLineByLineAndFHurriesIt()
     {
         radio r = null;
-        Level(() => { r = Talk<radio>(); (r.mefanim, r.Node) = (r.gameObject.AddComponent<Animator>(), Lines(("Call me", false, 3f), ("Ok", true, 3f), ("", false, 0f))); });
+        Level(() => { r = Talk<radio>(); (r.mefanim, r.Node) = (r.gameObject.AddComponent<Animator>(), Lines(("Call me", false, 3f), ("Ok", true, 3f))); });
         Enter(r);
         Assert.True(r.phone.activeSelf);
         Assert.Contains(r.radiocall, r.audioSource.oneShots);

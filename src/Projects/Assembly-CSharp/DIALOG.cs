@@ -47,7 +47,7 @@ public class DIALOG : MonoBehaviour
 
         StopAllCoroutines();
 
-        if (currentnode == Node.Length - 1)
+        if (currentnode == Node.Length)
         {
             if (scn == "-")
             {

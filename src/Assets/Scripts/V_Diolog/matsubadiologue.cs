@@ -33,9 +33,9 @@ public class matsubadiologue : MonoBehaviour
 
     private void InitPlayerInput()
     {
-        PlayerInputManager.PlayerInput.Player.DialogonGame.performed += context => { Skip(); };
+        PlayerInputManager.PlayerInput.Player.DialogonGame.performed += Skip;
     }
-    private void Skip()
+    private void Skip(InputAction.CallbackContext context)
     {
         if (action == false)
         {
@@ -48,6 +48,7 @@ public class matsubadiologue : MonoBehaviour
                 ebut.SetActive(false);
                 player.GetComponent<forDoroga>().last();
                 gameObject.GetComponent<matsubadiologue>().enabled = false;
+                PlayerInputManager.PlayerInput.Player.DialogonGame.performed -= Skip;
             }
             else
             {

@@ -45,9 +45,9 @@ public class radio : MonoBehaviour
 
     void InitPlayerInput()
     {
-        PlayerInputManager.PlayerInput.Player.DialogonGame.performed += _ => Skip();
+        PlayerInputManager.PlayerInput.Player.DialogonGame.performed += Skip;
     }
-    void Skip()
+    void Skip(UnityEngine.InputSystem.InputAction.CallbackContext context)
     {
         dialogonGame = true;
         GeneralFunctions.InvokeRemoveLapseTime(this, "rad", 0.1f);
@@ -97,7 +97,7 @@ public class radio : MonoBehaviour
             phone.SetActive(false);
             MEF.SetActive(true);
 
-            if (currentnode < Node.Length - 1)
+            if (currentnode < Node.Length)
             {
                 if (Node[currentnode].MainHero == true)
                 {
@@ -131,6 +131,7 @@ public class radio : MonoBehaviour
         MEF.SetActive(false);
 
         z = false;
+        PlayerInputManager.PlayerInput.Player.DialogonGame.performed -= Skip;
         Destroy(this.gameObject, 1f);
     }
 }
