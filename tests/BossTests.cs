@@ -139,7 +139,7 @@ public class BossTests
         {
             var l = root.AddComponent<ibarruryloader>();
             (l.Begin, l.End) = (Go("Begin", root.transform).transform, Go("End", root.transform).transform);
-            (l.Begin.localPosition, l.End.localPosition) = (new Vector3(-5f, 0f), new Vector3(5f, 0f));
+            (l.Begin.localPosition, l.End.localPosition) = (new Vector3(-10f, 0f), new Vector3(10f, 0f));
             return l;
         }
         Game.Start(() =>
@@ -147,12 +147,17 @@ public class BossTests
             Level1();
             arena = Go("Arena").AddComponent<ibarruryplacer>();
             (arena.Player, arena.lvl, arena.ammo) = (GameObject.FindGameObjectWithTag("Player").transform, Go("Level").transform, Resources.Load<AMMO>("ammo"));
-            (arena.FirstChunk, arena.chunkPrefab, arena.edge, arena.building) = (Loader(Go("First")), Loader(Host.Prefab("chunk")), Loader(Host.Prefab("edge")), Loader(Host.Prefab("building")));
+            (arena.FirstChunk, arena.chunkPrefab, arena.edge, arena.building) = (Loader(Go("First", arena.lvl)), Loader(Host.Prefab("chunk")), Loader(Host.Prefab("edge")), Loader(Host.Prefab("building")));
+            arena.lvl.localScale = new Vector3(6f, 6f, 1f);
         });
-        Host.Step(2);
+        float[] Chunks() => arena.lvl.Cast<Transform>().Select(t => t.position.x).OrderBy(x => x).ToArray();
+        HeroAt(150f);
+        Host.Step();
         Assert.False(arena.FirstChunk);
-        Assert.True(Count<AMMO>() > 0);
-        Assert.InRange(Count<ibarruryloader>(), 2, 3);
+        Assert.Equal(new[] { 120f, 240f }, Chunks());
+        HeroAt(-50f);
+        Assert.Equal(new[] { 0f, 120f }, Chunks());
+        Assert.Equal(60f, arena.lvl.GetChild(1).GetComponentInChildren<AMMO>().transform.position.x);
         arena.ded = true;
         Host.Step();
         Assert.Equal((false, false), (arena.enabled, arena.ded));

@@ -207,6 +207,10 @@ public class HeroTests
         Host.Run(1f);
         Assert.Null(Game.Find<box>());
         Assert.True(crate.velocity.x > 0f);
+        var homing = Object.Instantiate(Resources.Load<rocket>("beta_rocket"), new Vector3(-20f, 20f), Quaternion.Euler(0f, 0f, 270f));
+        homing.isDirectable = true;
+        Host.Run(1.5f);
+        Assert.InRange(homing.transform.eulerAngles.z, 271f, 300f);
         Game.NoErrors();
     }
 

@@ -9,7 +9,7 @@ public class WorldTests
 {
     static void Level(System.Action extra = null) => Game.Start(() => { Level1(); extra?.Invoke(); }, "Level1");
     static Transform Hero => GameObject.FindGameObjectWithTag("Player").transform;
-    static void HeroAt(float x) { Hero.position = new Vector3(x, 0f); Host.Step(); }
+    public static void HeroAt(float x) { Hero.position = new Vector3(x, 0f); Host.Step(); }
     public static T Thing<T>(float x, float y = 5f, bool trigger = true) where T : Component
     {
         var go = Go(typeof(T).Name);
@@ -265,9 +265,11 @@ public class WorldTests
     [Fact]
     public void LaserCameraTurnsAfterTheHeroAndTheProjectorSendsDrones()
     {
-        SCRIPT_FOR_LASER cam = null; projectorscript projector = null;
+        SCRIPT_FOR_LASER cam = null, limited = null; projectorscript projector = null;
         Level(() =>
         {
+            limited = Thing<SCRIPT_FOR_LASER>(5f);
+            (limited.isDirectable, limited.isLimited, limited.limitAngle, limited.projector) = (true, true, 30f, Go("Light2"));
             cam = Go("LaserCamera").AddComponent<SCRIPT_FOR_LASER>();
             cam.gameObject.AddComponent<SpriteRenderer>();
             cam.transform.position = new Vector3(5f, 5f);
@@ -280,6 +282,7 @@ public class WorldTests
         Assert.True(cam.projector.activeSelf);
         Assert.Same(cam.red, cam.blink.sprite);
         Assert.InRange(cam.transform.eulerAngles.z, 224f, 226f);
+        Assert.Equal(0f, limited.transform.eulerAngles.z);
         Host.Run(4f);
         Assert.Equal(1, Game.Count("drone"));
         Host.Run(5f);
@@ -321,5 +324,8 @@ public class WorldTests
         Assert.Contains(mate.opa, mate.GetComponent<AudioSource>().oneShots);
         Assert.True(mate.GetComponent<Rigidbody2D>().velocity.y > 100f);
         Assert.True(mate.transform.position.x > 3f);
+        foreach (var b in GameObject.FindGameObjectsWithTag("888")) Object.Destroy(b);
+        Host.Run(0.5f);
+        Assert.True(mate.transform.position.x > 5f);
     }
 }

@@ -97,6 +97,9 @@ public class SCRIPT_FOR_LASER : MonoBehaviour
 				base.transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
 			}
 		}
-		base.transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
+		if (!isDirectable)
+		{
+			base.transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
+		}
 	}
 }

@@ -104,9 +104,9 @@ public class rocket : MonoBehaviour
 				{
 					angle = Mathf.Atan((y - y1) / (x - x1)) / 3.1415f * 180f;
 				}
-				if (Mathf.Abs(angle - current_angle) > 2f)
+				if (Mathf.Abs(Mathf.DeltaAngle(current_angle, angle)) > 2f)
 				{
-					if (current_angle < angle)
+					if (Mathf.DeltaAngle(current_angle, angle) > 0f)
 					{
 						current_angle += angular_speed;
 					}

@@ -14,7 +14,7 @@ namespace Assets.Scripts.Weapon
             PlayerPrefs.SetInt(NameUnlocked, 1);
             isUnlocked = true;
         }
-        public bool IsUnlocked { get => CheckUnlocked(); private set => isUnlocked = value; }
+        public virtual bool IsUnlocked { get => CheckUnlocked(); private set => isUnlocked = value; }
         bool CheckUnlocked()
         {
             if (isUnlocked == null)
@@ -60,7 +60,7 @@ namespace Assets.Scripts.Weapon
     }
     class WeaponShootgun : Weapon
     {
-        bool IsUnlocked = true;
+        public override bool IsUnlocked => true;
         public WeaponShootgun(int ammo = 20)
         {
             NameUnlocked = "NONE";

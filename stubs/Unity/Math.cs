@@ -145,6 +145,11 @@ namespace UnityEngine
         public static float Atan(float f) => (float)Math.Atan(f);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = (target - current) % 360f;
+            return d > 180f ? d - 360f : d <= -180f ? d + 360f : d;
+        }
     }
 
     public static class Random

@@ -37,8 +37,8 @@ public class ibarruryplacer : MonoBehaviour
                 spawn2();
                 if (spawnedChunks.Count > 2)
                 {
-                    Destroy(spawnedChunks[0].gameObject);
-                    spawnedChunks.RemoveAt(0);
+                    Destroy(spawnedChunks[spawnedChunks.Count - 1].gameObject);
+                    spawnedChunks.RemoveAt(spawnedChunks.Count - 1);
                 }
             }
 
@@ -76,12 +76,12 @@ public class ibarruryplacer : MonoBehaviour
     void spawn2()
     {
         ibarruryloader a = Instantiate(chunkPrefab);
-        a.transform.position = spawnedChunks[spawnedChunks.Count - 1].Begin.position - a.End.localPosition * 6;
+        a.transform.position = spawnedChunks[0].Begin.position - a.End.localPosition * 6;
         a.transform.SetParent(lvl);
         a.transform.localScale = new Vector3(1, 1, 0);
-        spawnedChunks.Add(a);
+        spawnedChunks.Insert(0, a);
         AMMO am = Instantiate(ammo);
-        am.transform.position = new Vector2(spawnedChunks[spawnedChunks.Count -1].End.position.x, spawnedChunks[spawnedChunks.Count - 1].End.position.y + 1);
+        am.transform.position = new Vector2(spawnedChunks[0].End.position.x, spawnedChunks[0].End.position.y + 1);
         am.transform.SetParent(a.transform);
     }
     }

@@ -18,8 +18,8 @@ public class ch20settings : MonoBehaviour
 
     void Update()
     {
-        box = FindClosestEnemy().transform;
-        if (Mathf.Abs(box.transform.position.x - transform.position.x) < 2)
+        box = FindClosestEnemy()?.transform;
+        if (box != null && Mathf.Abs(box.transform.position.x - transform.position.x) < 2)
         {
             Jump();
         }
