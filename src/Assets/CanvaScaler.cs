@@ -9,7 +9,7 @@ public class CanvaScaler : MonoBehaviour
 	{
 		try
 		{
-			scale = UnityEngine.PlayerPrefs.GetFloat("TouchButtonScele");
+			scale = PlayerPrefs.GetFloat("TouchButtonScele");
 			if (scale == 0f)
 			{
 				scale = 1f;

@@ -67,9 +67,9 @@ public class Character : Unit
 		{
 			damage component = collider.gameObject.GetComponent<damage>();
 			spike component2 = collider.gameObject.GetComponent<spike>();
-			if ((bool)(Object)component || (bool)(Object)component2)
+			if (component || component2)
 			{
-				if (base.gameObject.activeSelf)
+				if (gameObject.activeSelf)
 				{
 					StartCoroutine(Fade());
 				}
@@ -80,7 +80,7 @@ public class Character : Unit
 	private IEnumerator Fade()
 	{
 		ReceiveDamage();
-		yield return (new WaitForSeconds(0.5f));
+		yield return new WaitForSeconds(0.5f);
 	}
 	public override void ReceiveDamage()
 	{
@@ -88,7 +88,7 @@ public class Character : Unit
 		died = Resources.Load<GameObject>("died");
 		if (!died1)
 		{
-			Instantiate(died, base.transform.position, Quaternion.Euler(0f, 0f, 5f));
+			Instantiate(died, transform.position, Quaternion.Euler(0f, 0f, 5f));
 		}
 		died1 = true;
 		Die();

@@ -122,12 +122,12 @@ public class DIALOG : MonoBehaviour
         if (Node[currentnode].MainHero)
         {
             StartCoroutine(writingNXPSD());
-            MEF.GetComponent<Text>().text = (" ").ToString();
+            MEF.GetComponent<Text>().text = " ";
         }
         else
         {
             StartCoroutine(writingMEF());
-            NXPSD.GetComponent<Text>().text = (" ").ToString();
+            NXPSD.GetComponent<Text>().text = " ";
         }
 
     }

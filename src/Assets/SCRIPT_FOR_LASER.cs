@@ -56,7 +56,7 @@ public class SCRIPT_FOR_LASER : MonoBehaviour
 		{
 			if (Mathf.Abs(x - x1) < distance)
 			{
-				projector.SetActive(value: true);
+				projector.SetActive(true);
 				blink.sprite = red;
 				if (x < x1)
 				{
@@ -83,23 +83,23 @@ public class SCRIPT_FOR_LASER : MonoBehaviour
 		}
 		else if (Mathf.Abs(x - x1) < distance)
 		{
-			projector.SetActive(value: true);
-			direction = base.transform.right * (x - x1);
+			projector.SetActive(true);
+			direction = transform.right * (x - x1);
 			current_angle = Mathf.Atan((y - y1) / (x - x1)) / 3.1415f * 180f;
 			if (isLimited && current_angle <= limitAngle && current_angle >= 0f - limitAngle)
 			{
 				sprite.flipX = direction.x < 0f;
-				base.transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
+				transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
 			}
 			else if (!isLimited)
 			{
 				sprite.flipX = direction.x < 0f;
-				base.transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
+				transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
 			}
 		}
 		if (!isDirectable)
 		{
-			base.transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
+			transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
 		}
 	}
 }

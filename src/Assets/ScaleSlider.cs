@@ -13,7 +13,7 @@ public class ScaleSlider : MonoBehaviour
 	{
 		try
 		{
-			scale = UnityEngine.PlayerPrefs.GetFloat("TouchButtonScele");
+			scale = PlayerPrefs.GetFloat("TouchButtonScele");
 			if (scale == 0f)
 			{
 				scale = 1f;
@@ -34,6 +34,6 @@ public class ScaleSlider : MonoBehaviour
 		scaleValue.text = $"{(int)(scale * 100f)}%";
 		canvas.scale = scale;
 		canvas.SetScale();
-		UnityEngine.PlayerPrefs.SetFloat("TouchButtonScele", scale);
+		PlayerPrefs.SetFloat("TouchButtonScele", scale);
 	}
 }

@@ -7,6 +7,6 @@ public class Unit : MonoBehaviour
 	}
 	protected virtual void Die()
 	{
-		base.gameObject.SetActive(value: false);
+		gameObject.SetActive(false);
 	}
 }

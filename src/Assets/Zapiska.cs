@@ -58,7 +58,7 @@ public class Zapiska : TargetObject
 			Assets.InputSystem.PlayerInputManager.OpenNote();
 			audioSource.PlayOneShot(entexi);
             changanim("redz");
-            zapiska.SetActive(value: true);
+            zapiska.SetActive(true);
             zapiska.GetComponentInChildren<UnityEngine.UI.Text>().text = Node[currentnode].Text;
         }
 	}
@@ -108,7 +108,7 @@ public class Zapiska : TargetObject
 	private void ext()
 	{
 		currentnode = 0;
-		zapiska.SetActive(value: false);
+		zapiska.SetActive(false);
 		zapiska.GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f);
 	}
 }

@@ -13,6 +13,6 @@ public class cutsceneexit : MonoBehaviour
     private void OnEnable()
     {
         
-        StartCoroutine(Assets.Static.GeneralFunctions.AsyncLoad(this, this.SceneToGo, this.loadpan, this.bar));
+        StartCoroutine(GeneralFunctions.AsyncLoad(this, SceneToGo, loadpan, bar));
     }
 }

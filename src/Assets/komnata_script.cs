@@ -21,7 +21,7 @@ public class komnata_script : MonoBehaviour
     }
 	private void OnTriggerEnter2D(Collider2D collider)
 	{
-		if ((bool)(Object)collider.GetComponent<Bullet>() && !z)
+		if (collider.GetComponent<Bullet>() && !z)
 		{
 			z = true;
 			temno();
@@ -31,7 +31,7 @@ public class komnata_script : MonoBehaviour
 	{
 		svet.enabled = false;
 		temnota.enabled = true;
-		base.gameObject.GetComponent<SpriteRenderer>().sprite = sprite2;
+		gameObject.GetComponent<SpriteRenderer>().sprite = sprite2;
 		dom.enabled = true;
 	}
 }

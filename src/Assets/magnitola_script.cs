@@ -20,7 +20,7 @@ public class magnitola_script : Unit
 	}
 	protected virtual void OnTriggerEnter2D(Collider2D collider)
 	{
-		if ((bool)(Object)collider.GetComponent<Bullet>() && !playing)
+		if (collider.GetComponent<Bullet>() && !playing)
 		{
 			playing = true;
 			play();

@@ -29,7 +29,7 @@ public class projectorscript : MonoBehaviour
 	}
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
-		if ((bool)(Object)collision.GetComponent<Character>())
+		if (collision.GetComponent<Character>())
 		{
 			sign = true;
 		}

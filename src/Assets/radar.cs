@@ -21,7 +21,7 @@ public class radar : MonoBehaviour
 	}
 	private void OnTriggerEnter2D(Collider2D collider)
 	{
-		if ((bool)(Object)collider.GetComponent<Bullet>())
+		if (collider.GetComponent<Bullet>())
 		{
 			Instantiate(sdp, transform.position, Quaternion.Euler(0f, 0f, 0f));
 			camera1.GetComponent<SCRIPT_FOR_LASER>().enabled = false;

@@ -74,8 +74,8 @@ public class rocket : MonoBehaviour
 	private void Start()
 	{
 		vzriv = Resources.Load<GameObject>("ВЗРЫВ1");
-		current_angle = base.transform.rotation.eulerAngles.z;
-		angle = base.transform.rotation.eulerAngles.z;
+		current_angle = transform.rotation.eulerAngles.z;
+		angle = transform.rotation.eulerAngles.z;
 		character = GameObject.FindGameObjectWithTag("Player");
 		Invoke("Stage2", 1.2f);
 		see1 = Instantiate(SEE, transform.position, Quaternion.Euler(0f, 0f, 0f));
@@ -88,12 +88,12 @@ public class rocket : MonoBehaviour
 			if (stage == 1)
 			{
 				direction1 = new Vector3(0f, 1f, 0f);
-				base.transform.position = Vector3.MoveTowards(base.transform.position, base.transform.position + direction1, rocket_speed * Time.deltaTime);
+				transform.position = Vector3.MoveTowards(transform.position, transform.position + direction1, rocket_speed * Time.deltaTime);
 			}
 			else if (stage == 2)
 			{
-				x1 = base.transform.position.x;
-				y1 = base.transform.position.y;
+				x1 = transform.position.x;
+				y1 = transform.position.y;
 				x = character.transform.position.x;
 				y = character.transform.position.y;
 				if (x < x1)
@@ -115,16 +115,16 @@ public class rocket : MonoBehaviour
 						current_angle -= angular_speed;
 					}
 				}
-				base.transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
-				dirX = Mathf.Cos(base.transform.rotation.eulerAngles.z / 180f * 3.14159274f);
-				dirY = Mathf.Sin(base.transform.rotation.eulerAngles.z / 180f * 3.14159274f);
+				transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
+				dirX = Mathf.Cos(transform.rotation.eulerAngles.z / 180f * 3.14159274f);
+				dirY = Mathf.Sin(transform.rotation.eulerAngles.z / 180f * 3.14159274f);
 				direction1 = new Vector3(dirX, dirY, 0f);
-				base.transform.position = Vector3.MoveTowards(base.transform.position, base.transform.position + direction1, rocket_speed * Time.fixedDeltaTime);
+				transform.position = Vector3.MoveTowards(transform.position, transform.position + direction1, rocket_speed * Time.fixedDeltaTime);
 			}
 		}
 		else if (!isDirectable)
 		{
-			base.transform.position = Vector3.MoveTowards(base.transform.position, base.transform.position + direction2, rocket_speed * Time.fixedDeltaTime);
+			transform.position = Vector3.MoveTowards(transform.position, transform.position + direction2, rocket_speed * Time.fixedDeltaTime);
 		}
 	}
 	private void Update()
@@ -143,7 +143,7 @@ public class rocket : MonoBehaviour
 	private void destroyed_rocket()
 	{
 		Destroy(see1);
-		GameObject gameObject = Instantiate(vzriv, base.transform.position, Quaternion.Euler(0f, 0f, 0f));
+		Instantiate(vzriv, transform.position, Quaternion.Euler(0f, 0f, 0f));
     }
 	private void OnTriggerEnter2D(Collider2D collider)
 	{
@@ -151,20 +151,20 @@ public class rocket : MonoBehaviour
 		Bullet_block component2 = collider.GetComponent<Bullet_block>();
 		Enemy component3 = collider.GetComponent<Enemy>();
 		MASHINA component4 = collider.GetComponent<MASHINA>();
-		if ((bool)(Object)component2 || (bool)(Object)component4)
+		if (component2 || component4)
 		{
 			destroyed_rocket();
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
         }
-		if ((bool)(Object)component && (Object)component.gameObject != (Object)parent)
+		if (component && component.gameObject != parent)
 		{
 			destroyed_rocket();
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
-		if ((bool)(Object)component3)
+		if (component3)
 		{
 			destroyed_rocket();
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
         }
 	}
 

@@ -10,9 +10,9 @@ public class tooth : MonoBehaviour
 	protected virtual void OnTriggerEnter2D(Collider2D collider)
 	{
 		character = collider.GetComponent<molbplayer>();
-		if ((bool)(Object)character)
+		if (character)
 		{
-				Destroy((Object)GameObject.FindGameObjectWithTag("minigamemolb"));
+				Destroy(GameObject.FindGameObjectWithTag("minigamemolb"));
 				Assets.Static.GeneralFunctions.ActivateDeathScene();
 		}
 	}
@@ -23,7 +23,7 @@ public class tooth : MonoBehaviour
 			Color tempcol = molbtooth.GetComponent<UnityEngine.UI.Image>().color;
 			tempcol.a = i;
 			molbtooth.GetComponent<UnityEngine.UI.Image>().color = tempcol;
-			yield return (new WaitForSeconds(0.1f));
+			yield return new WaitForSeconds(0.1f);
 		}
 	}
 	private void Start()

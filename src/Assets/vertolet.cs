@@ -72,7 +72,7 @@ public class vertolet : MonoBehaviour
 			pg.PlayOneShot(shot);
 			Bullet bullet1 = Instantiate(bullet, transform.position, Quaternion.Euler(0f, 0f, -20f) * transform.rotation);
 			bullet1.Direction = bullet1.transform.right * 1f;
-			bullet1.Parent = base.gameObject;
+			bullet1.Parent = gameObject;
 			bullet1.Speed = 35f;
 			bullets--;
 			Invoke("instbullet", 0.06f);

@@ -26,7 +26,7 @@ public class monologue : MonoBehaviour
 
         CH_movement character = collider.GetComponent<CH_movement>();
 
-        if (!character == false)
+        if (character)
         {   if (!z)
             {
                 z = true;

@@ -35,7 +35,7 @@ public class radiodrop : MonoBehaviour
     {
         typing = true;
 
-        MEF.GetComponentInChildren<UnityEngine.UI.Text>().text = " ";
+        MEF.GetComponentInChildren<Text>().text = " ";
         foreach (char c in Node[currentnode])
         {
             MEF.GetComponentInChildren<Text>().text += c;

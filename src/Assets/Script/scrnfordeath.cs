@@ -41,15 +41,15 @@ public class scrnfordeath : MonoBehaviour
         StartCoroutine(lordrep(but1,nodes[index].var1));
         StartCoroutine(lordrep(but2,nodes[index].var2));
     }
-    private System.Collections.IEnumerator nnext()
+    private IEnumerator nnext()
     {
         yield return new WaitForSecondsRealtime(2f);
         next();
     }
-    private System.Collections.IEnumerator lordrep(GameObject gg, string v)
+    private IEnumerator lordrep(GameObject gg, string v)
     {
         gg.SetActive(true);
-        gg.GetComponentInChildren<UnityEngine.UI.Text>().text = " ";
+        gg.GetComponentInChildren<Text>().text = " ";
         foreach (char c in v)
         {
             gg.GetComponentInChildren<Text>().text += c;
@@ -59,7 +59,7 @@ public class scrnfordeath : MonoBehaviour
     }
 
 
-    private System.Collections.IEnumerator visible(GameObject gameObject)
+    private IEnumerator visible(GameObject gameObject)
     {
         gameObject.SetActive(true);
         for (float f = 0.05f; f < 1; f += 0.05f)

@@ -40,7 +40,7 @@ public class shieldibarrury : Unit
         }
     }
 
-    private System.Collections.IEnumerator shade()
+    private IEnumerator shade()
     {
         yield return new WaitForSeconds(0.25f);
         spriteRenderer.enabled = false;

@@ -87,10 +87,10 @@ public class smalldialogue : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator writingNXPSD()
+    private IEnumerator writingNXPSD()
     {
         ebut.SetActive(false);
-        NXPSD.GetComponentInChildren<UnityEngine.UI.Text>().text = " ";
+        NXPSD.GetComponentInChildren<Text>().text = " ";
         foreach (char c in Node[currentnode].Text)
         {
             NXPSD.GetComponentInChildren<Text>().text += c;
@@ -101,10 +101,10 @@ public class smalldialogue : MonoBehaviour
 
     }
 
-    private System.Collections.IEnumerator writingMEF()
+    private IEnumerator writingMEF()
     {
         ebut.SetActive(false);
-        MEF.GetComponentInChildren<UnityEngine.UI.Text>().text = " ";
+        MEF.GetComponentInChildren<Text>().text = " ";
         foreach (char c in Node[currentnode].Text)
         {
             MEF.GetComponentInChildren<Text>().text += c;

@@ -66,14 +66,14 @@ public class surrealmonologue : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator wait(GameObject go, int i)
+    private IEnumerator wait(GameObject go, int i)
     {
         yield return new WaitForSeconds(Node[i].time+3.7f);
         audioSource.PlayOneShot(spell);
         go.GetComponent<Animator>().Play("disappear");
     }
 
-    private System.Collections.IEnumerator writecloud(GameObject go, int i)
+    private IEnumerator writecloud(GameObject go, int i)
     {
         go.GetComponentInChildren<Text>().text = " ";
 

@@ -76,7 +76,7 @@ public class molbheart : MonoBehaviour
 
         ballbullet character = collider.GetComponent<ballbullet>();
 
-        if (!character == false)
+        if (character)
         {
             audioSource.PlayOneShot(audioClip);
             health--;

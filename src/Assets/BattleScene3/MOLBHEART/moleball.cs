@@ -18,14 +18,14 @@ public class moleball : MonoBehaviour
     {
          character = collider.GetComponent<molbplayer>();
 
-        if (!character == false)
+        if (character)
         {
             Destroy(GameObject.FindGameObjectWithTag("minigamemolb"));
             GeneralFunctions.ActivateDeathScene();
         }
 
         ballbullet ballbullletcolider = collider.GetComponent<ballbullet>();
-        if (!ballbullletcolider == false)
+        if (ballbullletcolider)
         {
             ballsource2.Stop();
             ballsource.PlayOneShot(balldie);

@@ -27,7 +27,7 @@ public class radio : MonoBehaviour
         CH_movement character = collider.GetComponent<CH_movement>();
         MASHINA character2 = collider.GetComponent<MASHINA>();
 
-        if (!character == false || !character2 == false)
+        if (character || character2)
         {
             if (!z)
             {
@@ -55,10 +55,10 @@ public class radio : MonoBehaviour
     IEnumerator writingNXPSD()
     {
 
-        NXPSD.GetComponentInChildren<UnityEngine.UI.Text>().text = "";
+        NXPSD.GetComponentInChildren<Text>().text = "";
         foreach (char i in Node[currentnode].Text)
         {
-            NXPSD.GetComponentInChildren<UnityEngine.UI.Text>().text += i;
+            NXPSD.GetComponentInChildren<Text>().text += i;
 
             audioSource.PlayOneShot(untexting);
             if (dialogonGame)
@@ -71,10 +71,10 @@ public class radio : MonoBehaviour
     }
     IEnumerator writingMEF()
     {
-        MEF.GetComponentInChildren<UnityEngine.UI.Text>().text = "";
+        MEF.GetComponentInChildren<Text>().text = "";
         foreach (char i in Node[currentnode].Text)
         {
-            MEF.GetComponentInChildren<UnityEngine.UI.Text>().text += i;
+            MEF.GetComponentInChildren<Text>().text += i;
 
             audioSource.PlayOneShot(meftexting);
             if (dialogonGame)
@@ -102,7 +102,7 @@ public class radio : MonoBehaviour
                 if (Node[currentnode].MainHero == true)
                 {
                     NXPSD.SetActive(true);
-                    MEF.GetComponentInChildren<UnityEngine.UI.Text>().text = "...";
+                    MEF.GetComponentInChildren<Text>().text = "...";
                     StartCoroutine(writingNXPSD());
                     currentnode++;
                     Invoke("rad", Node[currentnode - 1].time);

@@ -68,9 +68,9 @@ public class minigames : MonoBehaviour
         LORD.GetComponentInChildren<Text>().text = "";
         foreach (char i in node[index].lordphrases)
         {
-            LORD.GetComponentInChildren<Text>().text += (i.ToString());
+            LORD.GetComponentInChildren<Text>().text += i;
             lordsource.PlayOneShot(lordshot);
-            yield return new WaitForSeconds((0.02f));
+            yield return new WaitForSeconds(0.02f);
         }
         Invoke("activewrite",3f);
     }

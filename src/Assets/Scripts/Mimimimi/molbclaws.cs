@@ -28,7 +28,7 @@ public class molbclaws : MonoBehaviour
             var tempColor = molbclaw.GetComponent<Image>().color;
             tempColor.a = i;
             molbclaw.GetComponent<Image>().color = tempColor;
-            yield return new WaitForSeconds((0.1f));
+            yield return new WaitForSeconds(0.1f);
         }
     }
 

@@ -41,8 +41,8 @@ public class matsubadiologue : MonoBehaviour
         {
             if (currentnode + 1 == Node.Length)
             {
-                NXPSD.GetComponentInChildren<Text>().text = " ".ToString();
-                MEF.GetComponentInChildren<Text>().text = " ".ToString();
+                NXPSD.GetComponentInChildren<Text>().text = " ";
+                MEF.GetComponentInChildren<Text>().text = " ";
                 NXPSD.SetActive(false);
                 MEF.SetActive(false);
                 ebut.SetActive(false);
@@ -69,14 +69,14 @@ public class matsubadiologue : MonoBehaviour
     {
         if (!Node[currentnode].MainHero)
         {
-            MEF.GetComponentInChildren<Text>().text = ("");
-            MEF.GetComponentInChildren<Text>().text = (Node[currentnode].Text);
+            MEF.GetComponentInChildren<Text>().text = "";
+            MEF.GetComponentInChildren<Text>().text = Node[currentnode].Text;
             
         }
         else
         {
-            NXPSD.GetComponentInChildren<Text>().text = ("");
-            NXPSD.GetComponentInChildren<Text>().text = (Node[currentnode].Text);
+            NXPSD.GetComponentInChildren<Text>().text = "";
+            NXPSD.GetComponentInChildren<Text>().text = Node[currentnode].Text;
         }
     }
     private void loaddialogue()
@@ -87,7 +87,7 @@ public class matsubadiologue : MonoBehaviour
             MEF.SetActive(true);
             NXPSD.SetActive(false);
             StartCoroutine(writingMEF());
-            NXPSD.GetComponentInChildren<Text>().text = " ".ToString();
+            NXPSD.GetComponentInChildren<Text>().text = " ";
             
         }
         else
@@ -95,16 +95,16 @@ public class matsubadiologue : MonoBehaviour
             NXPSD.SetActive(true);
             MEF.SetActive(false);
             StartCoroutine(writingNXPSD());
-            MEF.GetComponentInChildren<Text>().text = " ".ToString();
+            MEF.GetComponentInChildren<Text>().text = " ";
         }
     }
     IEnumerator writingNXPSD()
     {
         ebut.SetActive(false);
-        NXPSD.GetComponentInChildren<Text>().text = ("");
+        NXPSD.GetComponentInChildren<Text>().text = "";
         foreach (char i in Node[currentnode].Text)
         {
-            NXPSD.GetComponentInChildren<Text>().text += (i.ToString());
+            NXPSD.GetComponentInChildren<Text>().text += i;
             audioSource.PlayOneShot(unspell);
             yield return new WaitForSeconds(0.02f);
         }
@@ -114,10 +114,10 @@ public class matsubadiologue : MonoBehaviour
     IEnumerator writingMEF()
     {
         ebut.SetActive(false);
-        MEF.GetComponentInChildren<Text>().text = ("");
+        MEF.GetComponentInChildren<Text>().text = "";
         foreach (char i in Node[currentnode].Text)
         {
-            MEF.GetComponentInChildren<Text>().text += (i.ToString());
+            MEF.GetComponentInChildren<Text>().text += i;
             audioSource.PlayOneShot(mefspell);
             yield return new WaitForSeconds(0.02f);
         }

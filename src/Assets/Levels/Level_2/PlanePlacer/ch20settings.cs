@@ -74,7 +74,7 @@ public class ch20settings : MonoBehaviour
     void OnTriggerEnter2D(Collider2D collision)
     {
         AMMO tag = collision.GetComponent<AMMO>();
-        if (!tag == false)
+        if (tag)
         {
             pg.PlayOneShot(opa);
             tag.destr();

@@ -307,10 +307,9 @@ public class Ch_Shooting : Character
     {
         Vector3 muzzle = transform.position;
         muzzle.y += -0.4f;
-        muzzle.x += -0f;
         muzzle.z += UnityEngine.Random.Range(-0.4f, 0f);
 
-        Gilza gilza1 = UnityEngine.Object.Instantiate(gilza, muzzle, Quaternion.Euler(0, 0, 0) * transform.rotation);
+        Instantiate(gilza, muzzle, Quaternion.Euler(0, 0, 0) * transform.rotation);
     }
 
     public void gunchange(byte gunType)
@@ -451,7 +450,7 @@ public class Ch_Shooting : Character
                     FXSource.PlayOneShot(UZI_SHOT);
                     uzi_angle = UnityEngine.Random.Range(-7f, 7f);
                     UZI.transform.rotation = Quaternion.Euler(0, 0, uzi_angle) * transform.rotation;
-                    Bullet b = UnityEngine.Object.Instantiate(bullet, muzzle,
+                    Bullet b = Instantiate(bullet, muzzle,
                         Quaternion.Euler(0, 0, uzi_angle) * transform.rotation);
                     b.Direction = b.transform.right * (sprite.flipX ? -1 : 1);
                     b.Parent = gameObject;
