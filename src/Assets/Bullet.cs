@@ -78,7 +78,7 @@ public class Bullet : MonoBehaviour
         if (block)
         {
                 Instantiate(iskry, transform.position, transform.rotation);
-                Instantiate(sled, transform.position, Quaternion.Euler(0, 0, 0));
+                Instantiate(sled, transform.position, Quaternion.identity);
                 Destroy(gameObject);
         }
         if (friend && friend.gameObject != parent && type != 4)

@@ -47,13 +47,13 @@ public class Enemy1 : Enemy
             l = 0;
 
             Instantiate(deadenemy, transform.position, Quaternion.Euler(0, 0, 5));
-            Instantiate(deadenemygun, transform.position, Quaternion.Euler(0, 0, 0));
+            Instantiate(deadenemygun, transform.position, Quaternion.identity);
             Destroy(gameObject);
         }
         if (roc)
         {
             Instantiate(deadenemy, transform.position, Quaternion.Euler(0, 0, 5));
-            Instantiate(deadenemygun, transform.position, Quaternion.Euler(0, 0, 0));
+            Instantiate(deadenemygun, transform.position, Quaternion.identity);
             Destroy(gameObject);
         }
     }
@@ -178,7 +178,7 @@ public class Enemy1 : Enemy
         {
             animator.SetBool("shooting", true);
             audioSource.PlayOneShot(shotenemy);
-            var newBullet = Instantiate(bullet, position, Quaternion.Euler(0, 0, 0) * transform.rotation);
+            var newBullet = Instantiate(bullet, position, transform.rotation);
             newBullet.Direction = newBullet.transform.right * (direction ? -1f : 1f);
             sh = 1;
             Invoke("sh0", rate);

@@ -11,8 +11,8 @@ public class Vzriv_rocket : damage
 	private void Start()
 	{
 		smoke = Resources.Load<GameObject>("дым");
-        Instantiate(zvuk, transform.position, Quaternion.Euler(0f, 0f, 0f));
-        Instantiate(smoke, transform.position, Quaternion.Euler(0f, 0f, 0f));
+        Instantiate(zvuk, transform.position, Quaternion.identity);
+        Instantiate(smoke, transform.position, Quaternion.identity);
         Invoke("explode", 0.1f);
 	}
 	private void explode()

@@ -13,7 +13,7 @@ public class ballbullet : MonoBehaviour
 
     void Start()
     {
-        bulletball.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+        bulletball.GetComponent<RectTransform>().localScale = Vector3.one;
         playerr = GameObject.FindGameObjectWithTag("molbplayer");
         heart = GameObject.FindGameObjectWithTag("molbheart");
         ball = GameObject.FindGameObjectWithTag("molbball");

@@ -24,7 +24,7 @@ public class boxDestroyed : MonoBehaviour
         float a = UnityEngine.Random.Range(0f, 10f);
         if (a < 2)
         {
-            Instantiate(ammo, transform.position, Quaternion.Euler(0, 0, 0));
+            Instantiate(ammo, transform.position, Quaternion.identity);
         }
         Destroy(this.gameObject, 10f);
         rigidbody = part1.GetComponent<Rigidbody2D>();

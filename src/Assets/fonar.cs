@@ -13,7 +13,7 @@ public class fonar : MonoBehaviour
         var bullet = collider.GetComponent<Bullet>();
         if (bullet)
         {
-            Instantiate(sdp, transform.position, Quaternion.Euler(0, 0, 0));
+            Instantiate(sdp, transform.position, Quaternion.identity);
             Destroy(gameObject);
         }
     }

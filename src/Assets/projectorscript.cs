@@ -44,7 +44,7 @@ public class projectorscript : MonoBehaviour
 	}
 	private void inst2()
 	{
-		Instantiate(drone, droneSpawn, Quaternion.Euler(0f, 0f, 0f));
+		Instantiate(drone, droneSpawn, Quaternion.identity);
 		Invoke("inst2", 5f);
 	}
 }

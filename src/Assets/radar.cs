@@ -23,7 +23,7 @@ public class radar : MonoBehaviour
 	{
 		if (collider.GetComponent<Bullet>())
 		{
-			Instantiate(sdp, transform.position, Quaternion.Euler(0f, 0f, 0f));
+			Instantiate(sdp, transform.position, Quaternion.identity);
 			camera1.GetComponent<SCRIPT_FOR_LASER>().enabled = false;
 			blink.sprite = gray;
 			Destroy(projector);

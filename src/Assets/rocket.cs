@@ -27,7 +27,7 @@ public class rocket : MonoBehaviour
 	private int stage = 1;
 	private Vector3 direction1;
 
-	private Vector3 direction2 = new Vector3(0f, 1f, 0f);
+	private Vector3 direction2 = Vector3.up;
 
 	public float angular_speed = 1.2f;
 
@@ -78,7 +78,7 @@ public class rocket : MonoBehaviour
 		angle = transform.rotation.eulerAngles.z;
 		character = GameObject.FindGameObjectWithTag("Player");
 		Invoke("Stage2", 1.2f);
-		see1 = Instantiate(SEE, transform.position, Quaternion.Euler(0f, 0f, 0f));
+		see1 = Instantiate(SEE, transform.position, Quaternion.identity);
     }
 
 	private void FixedUpdate()
@@ -87,7 +87,7 @@ public class rocket : MonoBehaviour
 		{
 			if (stage == 1)
 			{
-				direction1 = new Vector3(0f, 1f, 0f);
+				direction1 = Vector3.up;
 				transform.position = Vector3.MoveTowards(transform.position, transform.position + direction1, rocket_speed * Time.deltaTime);
 			}
 			else if (stage == 2)
@@ -116,8 +116,8 @@ public class rocket : MonoBehaviour
 					}
 				}
 				transform.rotation = Quaternion.Euler(0f, 0f, current_angle);
-				dirX = Mathf.Cos(transform.rotation.eulerAngles.z / 180f * 3.14159274f);
-				dirY = Mathf.Sin(transform.rotation.eulerAngles.z / 180f * 3.14159274f);
+				dirX = Mathf.Cos(transform.rotation.eulerAngles.z / 180f * Mathf.PI);
+				dirY = Mathf.Sin(transform.rotation.eulerAngles.z / 180f * Mathf.PI);
 				direction1 = new Vector3(dirX, dirY, 0f);
 				transform.position = Vector3.MoveTowards(transform.position, transform.position + direction1, rocket_speed * Time.fixedDeltaTime);
 			}
@@ -143,7 +143,7 @@ public class rocket : MonoBehaviour
 	private void destroyed_rocket()
 	{
 		Destroy(see1);
-		Instantiate(vzriv, transform.position, Quaternion.Euler(0f, 0f, 0f));
+		Instantiate(vzriv, transform.position, Quaternion.identity);
     }
 	private void OnTriggerEnter2D(Collider2D collider)
 	{

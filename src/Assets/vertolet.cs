@@ -41,7 +41,7 @@ public class vertolet : MonoBehaviour
 		bullet = Resources.Load<Bullet>("Bullet");
 		box = Resources.Load<GameObject>("BOX");
 		pg = GetComponent<AudioSource>();
-		see1=Instantiate(SEE, transform.position, Quaternion.Euler(0f, 0f, 0f));
+		see1=Instantiate(SEE, transform.position, Quaternion.identity);
 	}
 	private void Update()
 	{
@@ -82,7 +82,7 @@ public class vertolet : MonoBehaviour
 	{
 		if (boxes > 0)
 		{
-			Instantiate(box, transform.position, Quaternion.Euler(0f, 0f, 0f) * transform.rotation);
+			Instantiate(box, transform.position, transform.rotation);
 			boxes--;
 			Invoke("instbox", 0.2f);
 		}

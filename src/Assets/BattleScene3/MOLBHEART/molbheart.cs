@@ -19,7 +19,7 @@ public class molbheart : MonoBehaviour
     void Start()
     {
         audioSource2.Play();
-        molbheartt.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+        molbheartt.GetComponent<RectTransform>().localScale = Vector3.one;
         rb = GetComponent<Rigidbody2D>();
         StartCoroutine(visible());
     }

@@ -20,7 +20,7 @@ public class zeroVelocity : MonoBehaviour
 
         if(ch)
         {
-            ch.GetComponent<Rigidbody2D>().velocity = new Vector3(0,0,0);
+            ch.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
         }
     }
 }

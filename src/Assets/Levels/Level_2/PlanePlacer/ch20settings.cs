@@ -23,7 +23,7 @@ public class ch20settings : MonoBehaviour
         {
             Jump();
         }
-        transform.position = Vector3.MoveTowards(transform.position, transform.position + new Vector3(1, 0), speed * Time.deltaTime);
+        transform.position = Vector3.MoveTowards(transform.position, transform.position + Vector3.right, speed * Time.deltaTime);
     }
 
     public GameObject FindClosestEnemy()

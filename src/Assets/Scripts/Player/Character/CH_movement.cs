@@ -94,7 +94,7 @@ public class CH_movement : Character
             jumpedTrail();
             FXSource.PlayOneShot(jump);
 
-            rigidbody.velocity = new Vector3(0f, 0f, 0f);
+            rigidbody.velocity = Vector3.zero;
             rigidbody.AddForce(transform.up * jumpForce, ForceMode2D.Impulse);
             js++;
             if (js == 1) 
@@ -156,7 +156,7 @@ public class CH_movement : Character
             float lapse = 1.5f;
             Invoke("d1", lapse);
 
-            rigidbody.velocity = new Vector3(0f, 0f, 0f);
+            rigidbody.velocity = Vector3.zero;
             rigidbody.AddForce(transform.right * (sprite.flipX ? -1 : 1) * dashPower, ForceMode2D.Impulse);
         }
     }

@@ -89,7 +89,7 @@ public class Ch_Shooting : Character
         bullet = Resources.Load<Bullet>("Bullet");
         gilza = Resources.Load<Gilza>("Gilza");
         Ammo_display = Resources.Load<ammo_canvas>("AMMO_CANVAS");
-        Ammo_display2 = Instantiate(Ammo_display, transform.position , Quaternion.Euler(0, 0, 0));
+        Ammo_display2 = Instantiate(Ammo_display, transform.position , Quaternion.identity);
         ammoTxt = Ammo_display2.GetComponentInChildren<TMP_Text>();
 
 
@@ -309,7 +309,7 @@ public class Ch_Shooting : Character
         muzzle.y += -0.4f;
         muzzle.z += UnityEngine.Random.Range(-0.4f, 0f);
 
-        Instantiate(gilza, muzzle, Quaternion.Euler(0, 0, 0) * transform.rotation);
+        Instantiate(gilza, muzzle, transform.rotation);
     }
 
     public void gunchange(byte gunType)
@@ -578,22 +578,22 @@ public class Ch_Shooting : Character
                 double kk = Math.Asin(tan.y / magnitude);
                 if (tan.y >= 0 && tan.x >= 0)
                 {
-                    angle = ((float)kk) * 180f / 3.1415927f;
+                    angle = ((float)kk) * 180f / Mathf.PI;
                     direction.x = 1f;
                 }
                 else if (tan.y >= 0 && tan.x <= 0)
                 {
-                    angle = -(((float)kk) * 180 / 3.1415927f);
+                    angle = -(((float)kk) * 180 / Mathf.PI);
                     direction.x = -1f;
                 }
                 else if (tan.y <= 0 && tan.x <= 0)
                 {
-                    angle = -(((float)kk) * 180 / 3.1415927f);
+                    angle = -(((float)kk) * 180 / Mathf.PI);
                     direction.x = -1f;
                 }
                 else if (tan.y <= 0 && tan.x >= 0)
                 {
-                    angle = ((float)kk) * 180 / 3.1415927f;
+                    angle = ((float)kk) * 180 / Mathf.PI;
                     direction.x = 1f;
                 }
             }
@@ -610,8 +610,8 @@ public class Ch_Shooting : Character
             }
             else
             {
-                sniper.transform.rotation = Quaternion.Euler(0, 0, 0);
-                bazooka_gun.transform.rotation = Quaternion.Euler(0, 0, 0);
+                sniper.transform.rotation = Quaternion.identity;
+                bazooka_gun.transform.rotation = Quaternion.identity;
             }
         }
         else

@@ -29,11 +29,11 @@ public class skills : Character
 
         if (type == 1)
         {
-            Instantiate(vertolet1, muzzle, Quaternion.Euler(0, 0, 0));
+            Instantiate(vertolet1, muzzle, Quaternion.identity);
         }
         else if (type == 2)
         {
-            var spawned = Instantiate(vertolet1, muzzle, Quaternion.Euler(0, 0, 0));
+            var spawned = Instantiate(vertolet1, muzzle, Quaternion.identity);
             spawned.Type = 2;
         }
     }
