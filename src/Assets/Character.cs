@@ -47,27 +47,27 @@ public class Character : Unit
 	}
 	public void ChangeDirection()
 	{
-		bool flag = direction.x < 0f;
-		sprite.flipX = flag;
-		ak.flipX = flag;
-		snipe.flipX = flag;
-		shotGun.flipX = flag;
-		glock.flipX = flag;
-		laser.flipX = flag;
-		AK_FIRE.flipX = flag;
-		shotgun_FIRE.flipX = flag;
-		glock_FIRE.flipX = flag;
-		UZI_SPRITE.flipX = flag;
-		UZI_FIRE.flipX = flag;
-		bazooka.flipX = flag;
+		bool flip = direction.x < 0f;
+		sprite.flipX = flip;
+		ak.flipX = flip;
+		snipe.flipX = flip;
+		shotGun.flipX = flip;
+		glock.flipX = flip;
+		laser.flipX = flip;
+		AK_FIRE.flipX = flip;
+		shotgun_FIRE.flipX = flip;
+		glock_FIRE.flipX = flip;
+		UZI_SPRITE.flipX = flip;
+		UZI_FIRE.flipX = flip;
+		bazooka.flipX = flip;
 	}
 	private void OnTriggerEnter2D(Collider2D collider)
 	{
 		if (!invincible)
 		{
-			damage component = collider.gameObject.GetComponent<damage>();
-			spike component2 = collider.gameObject.GetComponent<spike>();
-			if (component || component2)
+			damage damageSource = collider.gameObject.GetComponent<damage>();
+			spike spikeSource = collider.gameObject.GetComponent<spike>();
+			if (damageSource || spikeSource)
 			{
 				if (gameObject.activeSelf)
 				{

@@ -42,9 +42,9 @@ public class Enemy1 : Enemy
     {
         var bullet = collider.GetComponent<Bullet>();
         var roc = collider.GetComponent<Vzriv_rocket>();
-        if (bullet && bullet.Parent != gameObject && l == 1)
+        if (bullet && bullet.Parent != gameObject && alive == 1)
         {
-            l = 0;
+            alive = 0;
 
             Instantiate(deadenemy, transform.position, Quaternion.Euler(0, 0, 5));
             Instantiate(deadenemygun, transform.position, Quaternion.identity);
@@ -77,7 +77,7 @@ public class Enemy1 : Enemy
         deadenemygun = Resources.Load<GameObject>("enemies/deadenemygun");
     }
 
-    private int l = 1;
+    private int alive = 1;
 
     private void Update()
     {
@@ -113,21 +113,21 @@ public class Enemy1 : Enemy
             back = true;
             attack = false;
         }
-        if (l == 0)
+        if (alive == 0)
         {
             dying();
         }
-        else if (chill == true && l == 1)
+        else if (chill == true && alive == 1)
         {
             SEE.SetActive(false);
             NOSEE.SetActive(false);
             Chill();
         }
-        else if (attack == true && l == 1)
+        else if (attack == true && alive == 1)
         {
             Attack();
         }
-        else if (back == true && l == 1)
+        else if (back == true && alive == 1)
         {
             Back();
         }
@@ -187,7 +187,7 @@ public class Enemy1 : Enemy
 
     void dying()
     {
-        l = 0;
+        alive = 0;
         if (transform.position.x < player.position.x)
         {
             direction = false;

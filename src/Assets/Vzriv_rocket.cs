@@ -17,16 +17,16 @@ public class Vzriv_rocket : damage
 	}
 	private void explode()
 	{
-		Collider2D[] array = Physics2D.OverlapCircleAll(transform.position, radius);
-		Vector2 vector = new Vector2(transform.position.x, transform.position.y);
-		foreach (Collider2D collider2D in array)
+		Collider2D[] colliders = Physics2D.OverlapCircleAll(transform.position, radius);
+		Vector2 center = new Vector2(transform.position.x, transform.position.y);
+		foreach (Collider2D collider2D in colliders)
 		{
 			Rigidbody2D attachedRigidbody = collider2D.attachedRigidbody;
 			if (attachedRigidbody)
 			{
-				Vector2 vector2 = attachedRigidbody.position - vector;
-				vector2.Normalize();
-				attachedRigidbody.AddForce(vector2 * force, ForceMode2D.Impulse);
+				Vector2 push = attachedRigidbody.position - center;
+				push.Normalize();
+				attachedRigidbody.AddForce(push * force, ForceMode2D.Impulse);
 			}
 		}
 	}

@@ -21,8 +21,8 @@ public class boxDestroyed : MonoBehaviour
     void Start()
     {
         ammo = Resources.Load<AMMO>("ammo");
-        float a = UnityEngine.Random.Range(0f, 10f);
-        if (a < 2)
+        float chance = UnityEngine.Random.Range(0f, 10f);
+        if (chance < 2)
         {
             Instantiate(ammo, transform.position, Quaternion.identity);
         }

@@ -6,7 +6,7 @@ public class boxSpawn : MonoBehaviour
 {
     private bool destroyed;
     public GameObject box1;
-    int x;
+    int hits;
     // Start is called before the first frame update
     void Start()
     {
@@ -27,8 +27,8 @@ public class boxSpawn : MonoBehaviour
 
         if (bullet || bullet2)
         {
-            x++;
-            if (x>=3)
+            hits++;
+            if (hits>=3)
             {
                 if (!destroyed)
                 {
@@ -49,7 +49,7 @@ public class boxSpawn : MonoBehaviour
 
     private void d2()
     {
-        GameObject bar2 = Instantiate(box1, transform.position + new Vector3(0,10,0), transform.rotation);
-        bar2.AddComponent(typeof(boxSpawn));
+        GameObject newBox = Instantiate(box1, transform.position + new Vector3(0,10,0), transform.rotation);
+        newBox.AddComponent(typeof(boxSpawn));
     }
 }

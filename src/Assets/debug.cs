@@ -45,10 +45,10 @@ public class debug : MonoBehaviour
         m_heightScale = h/ Screen.currentResolution.height;
         m_widthScale = w / Screen.currentResolution.width;
 
-        int a = Screen.currentResolution.width;
-        int b = Screen.currentResolution.height;
+        int width = Screen.currentResolution.width;
+        int height = Screen.currentResolution.height;
         
-        screenText.text = string.Format("размер окон не не всегда работает правильнo\nScale: {0:F3}x{1:F3}\nScreen Resolution: {2}x{3}\nGame Resolution: {4}x{5} (lvl1)\nGPU: ~{6:F3} CPU: ~{7:F3}\nCurrent Scene: {9} ({8})", m_widthScale, m_heightScale, a, b, w, h,
+        screenText.text = string.Format("размер окон не не всегда работает правильнo\nScale: {0:F3}x{1:F3}\nScreen Resolution: {2}x{3}\nGame Resolution: {4}x{5} (lvl1)\nGPU: ~{6:F3} CPU: ~{7:F3}\nCurrent Scene: {9} ({8})", m_widthScale, m_heightScale, width, height, w, h,
             m_gpuFrameTime, m_cpuFrameTime, lvl, SceneManager.GetActiveScene().name
            );
     }

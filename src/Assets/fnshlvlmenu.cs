@@ -37,13 +37,13 @@ public class fnshlvlmenu : MonoBehaviour
         StartCoroutine(lordrep(mef,nodes[index]));
     }
 
-    IEnumerator lordrep(GameObject gg, string v)
+    IEnumerator lordrep(GameObject panel, string line)
     {
-        gg.SetActive(true);
-        gg.GetComponentInChildren<Text>().text = "";
-        foreach (char letter in v.ToCharArray())
+        panel.SetActive(true);
+        panel.GetComponentInChildren<Text>().text = "";
+        foreach (char letter in line.ToCharArray())
         {
-            gg.GetComponentInChildren<Text>().text += letter;
+            panel.GetComponentInChildren<Text>().text += letter;
             audioSource.PlayOneShot(audioClip);
             yield return new WaitForSecondsRealtime(.02F);
         }

@@ -27,13 +27,13 @@ public class fps_count : MonoBehaviour
 
     void fps()
     {
-        float num2 = 1.0f / Time.deltaTime;
-        txtFPS.GetComponent<Text>().text = Mathf.RoundToInt(num2).ToString();
-        if (num2 >= 25 && num2 < 50)
+        float framesPerSecond = 1.0f / Time.deltaTime;
+        txtFPS.GetComponent<Text>().text = Mathf.RoundToInt(framesPerSecond).ToString();
+        if (framesPerSecond >= 25 && framesPerSecond < 50)
         {
             txt.color = Yellow;
         }
-        else if (num2 < 25)
+        else if (framesPerSecond < 25)
         {
             txt.color = Red;
         }

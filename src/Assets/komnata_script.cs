@@ -10,7 +10,7 @@ public class komnata_script : MonoBehaviour
 
 	public Sprite sprite2;
 
-	private bool z;
+	private bool darkened;
 
 	private void Start()
 	{
@@ -21,9 +21,9 @@ public class komnata_script : MonoBehaviour
     }
 	private void OnTriggerEnter2D(Collider2D collider)
 	{
-		if (collider.GetComponent<Bullet>() && !z)
+		if (collider.GetComponent<Bullet>() && !darkened)
 		{
-			z = true;
+			darkened = true;
 			temno();
 		}
     }

@@ -7,7 +7,7 @@ public class projectorscript : MonoBehaviour
 
 	private bool sign;
 
-	private bool d;
+	private bool spawning;
 	public GameObject drone;
 
 	private Vector3 droneSpawn;
@@ -36,9 +36,9 @@ public class projectorscript : MonoBehaviour
 	}
 	private void instdr()
 	{
-		if (!d)
+		if (!spawning)
 		{
-			d = true;
+			spawning = true;
 			Invoke("inst2", 5f);
 		}
 	}

@@ -147,21 +147,21 @@ public class rocket : MonoBehaviour
     }
 	private void OnTriggerEnter2D(Collider2D collider)
 	{
-		Unit component = collider.GetComponent<Unit>();
-		Bullet_block component2 = collider.GetComponent<Bullet_block>();
-		Enemy component3 = collider.GetComponent<Enemy>();
-		MASHINA component4 = collider.GetComponent<MASHINA>();
-		if (component2 || component4)
+		Unit unit = collider.GetComponent<Unit>();
+		Bullet_block block = collider.GetComponent<Bullet_block>();
+		Enemy enemy = collider.GetComponent<Enemy>();
+		MASHINA car = collider.GetComponent<MASHINA>();
+		if (block || car)
 		{
 			destroyed_rocket();
 			Destroy(gameObject);
         }
-		if (component && component.gameObject != parent)
+		if (unit && unit.gameObject != parent)
 		{
 			destroyed_rocket();
 			Destroy(gameObject);
 		}
-		if (component3)
+		if (enemy)
 		{
 			destroyed_rocket();
 			Destroy(gameObject);

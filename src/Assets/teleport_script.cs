@@ -14,7 +14,7 @@ public class teleport_script : TargetObject
 
 	public float y;
 
-	private int a = 1;
+	private int ready = 1;
 
 	private void Awake()
 	{
@@ -29,10 +29,10 @@ public class teleport_script : TargetObject
 	}
 	private void Interaction()
 	{
-		if (Enter && a == 1)
+		if (Enter && ready == 1)
 		{
 			blackscreen();
-			a = 0;
+			ready = 0;
 			Invoke("teleport", 1f);
 		}
 	}
@@ -43,6 +43,6 @@ public class teleport_script : TargetObject
 	private void teleport()
 	{
 		character.transform.position = telepirtTarget.transform.position;
-		a = 1;
+		ready = 1;
 	}
 }

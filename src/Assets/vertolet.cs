@@ -18,7 +18,7 @@ public class vertolet : MonoBehaviour
 
 	public AudioClip shot;
 
-	private bool b = true;
+	private bool approaching = true;
 
 	private Vector3 pointer;
 	public GameObject SEE;
@@ -45,7 +45,7 @@ public class vertolet : MonoBehaviour
 	}
 	private void Update()
 	{
-		if (b)
+		if (approaching)
 		{
 			pointer = Camera.main.WorldToScreenPoint(transform.position);
 			pointer.x = Mathf.Clamp(pointer.x, 140f, Screen.width - 70);
@@ -55,14 +55,14 @@ public class vertolet : MonoBehaviour
 			see1.transform.position = pointer;
 		}
 		transform.position = Vector3.MoveTowards(transform.position, transform.position + direction, speed * Time.deltaTime);
-		if (Mathf.Abs(transform.position.x - player.transform.position.x)<5 && b)
+		if (Mathf.Abs(transform.position.x - player.transform.position.x)<5 && approaching)
 		{
 			Destroy(see1);
 			if (type == 1)
 				instbullet();
 			if (type == 2)
 				instbox();
-			b = false;
+			approaching = false;
 		}
 	}
 	private void instbullet()

@@ -7,7 +7,7 @@ public class monologue : MonoBehaviour
     [SerializeField] GameObject NXPSD;
     public NodeT[] Node;
     private int currentnode;
-    private bool z;
+    private bool started;
     public AudioSource audioSource;
     public AudioClip audioClip;
     public bool anotherchar;
@@ -27,16 +27,16 @@ public class monologue : MonoBehaviour
         CH_movement character = collider.GetComponent<CH_movement>();
 
         if (character)
-        {   if (!z)
+        {   if (!started)
             {
-                z = true;
+                started = true;
                 texting();
             }
         }
     }
     private void texting()
     {
-        if (z == true)
+        if (started == true)
         {
             NXPSD.active = true;
             if (currentnode < Node.Length)
@@ -50,7 +50,7 @@ public class monologue : MonoBehaviour
             else
             {
                 NXPSD.active = false;
-                z = false;
+                started = false;
                 Destroy(this.gameObject);
 
             }

@@ -5,7 +5,7 @@ public class enemy2 : Enemy
     private Transform player;
     public GameObject died;
     public float speed = 10f;
-    int l = 1;
+    int alive = 1;
     void Start()
     {
         player = GameObject.FindGameObjectWithTag("Player").transform;
@@ -18,9 +18,9 @@ public class enemy2 : Enemy
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.GetComponent<Bullet>() && l == 1)
+        if (collision.GetComponent<Bullet>() && alive == 1)
         {
-            l = 0;
+            alive = 0;
             Instantiate(died, transform.position , Quaternion.Euler(0f,0f,2f));
             Destroy(this.gameObject);
         }

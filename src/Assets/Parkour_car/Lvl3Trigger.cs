@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Lvl3Trigger : MonoBehaviour
 {
-    bool l = true;
+    bool ready = true;
     MASHINA player;
     public CinemachineVirtualCamera cmb;
     public Transform kladb;
@@ -14,11 +14,11 @@ public class Lvl3Trigger : MonoBehaviour
 
     void OnTriggerStay2D(Collider2D collision)
     {
-        MASHINA m = collision.GetComponent<MASHINA>();
+        MASHINA car = collision.GetComponent<MASHINA>();
         
-        if(m && player.speed < 1f && l == true)
+        if(car && player.speed < 1f && ready == true)
         {
-            l = false;
+            ready = false;
             cmb.Priority = 11;
             player.speed = 0;
             player.enabled = false;

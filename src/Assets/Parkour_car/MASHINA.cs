@@ -264,16 +264,16 @@ public class MASHINA : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        Obstacle o = collision.GetComponent<Obstacle>();
-        damage d = collision.GetComponent<damage>();
-        Unit u = collision.GetComponent<Unit>();
-        if (o || d)
+        Obstacle obstacle = collision.GetComponent<Obstacle>();
+        damage hazard = collision.GetComponent<damage>();
+        Unit unit = collision.GetComponent<Unit>();
+        if (obstacle || hazard)
         {
-            GameObject a = Instantiate(vzriv, transform.position, transform.rotation);
-            if (!onvert) a.AddComponent(typeof(InvokeDS));
+            GameObject explosion = Instantiate(vzriv, transform.position, transform.rotation);
+            if (!onvert) explosion.AddComponent(typeof(InvokeDS));
             Destroy(this.gameObject);
         }
-        if(u != null)
+        if(unit != null)
         {
             uplimit = up_limit2.position.y;
             downlimit = down_limit2.position.y;

@@ -17,9 +17,9 @@ public class flyingobjects : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        MASHINA m = collision.GetComponent<MASHINA>();
+        MASHINA car = collision.GetComponent<MASHINA>();
 
-        if (m && destr == false)
+        if (car && destr == false)
         {
             destr = true;
             Instantiate(destroyed, transform.position, transform.rotation).layer = gameObject.layer;

@@ -178,9 +178,9 @@ public class ibarrury : Unit
     {
         for (int i = 0; i < laserresp.Length; i++)
         {
-            GameObject _ball = (GameObject)Instantiate(ibarrurylaser);
-            _ball.transform.position = laserresp[i].transform.position;
-            _ball.transform.localScale = laserresp[i].transform.localScale;
+            GameObject _laser = (GameObject)Instantiate(ibarrurylaser);
+            _laser.transform.position = laserresp[i].transform.position;
+            _laser.transform.localScale = laserresp[i].transform.localScale;
             yield return new WaitForSeconds(0.15f);
         }
     }
@@ -197,9 +197,9 @@ public class ibarrury : Unit
         int random = Random.Range(3,6);
         for (int i = 0; i < random; i++)
         {
-            GameObject _ball = (GameObject)Instantiate(ibarrurysur);
-            _ball.transform.position = surresp.transform.position;
-            _ball.transform.localScale = surresp.transform.localScale;
+            GameObject _sur = (GameObject)Instantiate(ibarrurysur);
+            _sur.transform.position = surresp.transform.position;
+            _sur.transform.localScale = surresp.transform.localScale;
             yield return new WaitForSeconds(0.25f);
         }
     }
@@ -245,9 +245,9 @@ public class ibarrury : Unit
         {
             for (int o = 0; o < 6; o++)
             {
-                GameObject _ball = (GameObject)Instantiate(ibarruryfire);
-                float num = Random.Range(-12, 12);
-                _ball.transform.position = new Vector3(player.transform.position.x + num,8);
+                GameObject _fire = (GameObject)Instantiate(ibarruryfire);
+                float offset = Random.Range(-12, 12);
+                _fire.transform.position = new Vector3(player.transform.position.x + offset,8);
                 yield return new WaitForSeconds(0.12f);
             }
             yield return new WaitForSeconds(0.8f);
@@ -272,10 +272,10 @@ public class ibarrury : Unit
         sword.GetComponent<ibarrurysword>().rotatingsword();
         for (int i= 0; i<30; i++)
         {
-            GameObject _ball = (GameObject)Instantiate(ibarrurylaser);
-            _ball.transform.position = swordresp.transform.position;
-            _ball.transform.localScale = swordresp.transform.localScale;
-            _ball.transform.rotation = sword.GetComponent<Transform>().rotation;
+            GameObject _laser = (GameObject)Instantiate(ibarrurylaser);
+            _laser.transform.position = swordresp.transform.position;
+            _laser.transform.localScale = swordresp.transform.localScale;
+            _laser.transform.rotation = sword.GetComponent<Transform>().rotation;
             yield return new WaitForSeconds(0.15f);
         }
         sword.SetActive(false);

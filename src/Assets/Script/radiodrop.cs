@@ -13,7 +13,7 @@ public class radiodrop : MonoBehaviour
     public GameObject MEF;
     public Animator mefanim;
 
-    private bool z;
+    private bool started;
     public string[] Node;
     private int currentnode;
     public GameObject ebut;
@@ -22,10 +22,10 @@ public class radiodrop : MonoBehaviour
 
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
-        if (collider.GetComponent<CH_movement>() && !z)
+        if (collider.GetComponent<CH_movement>() && !started)
         {
             NXPSD.enabled = false;
-            z = true;
+            started = true;
             ebut.SetActive(true);
             MEF.SetActive(true);
             loadphrase();
@@ -73,7 +73,7 @@ public class radiodrop : MonoBehaviour
 
     void Skip()
     {
-        if (z)
+        if (started)
         {
             if (!typing)
             {
@@ -98,7 +98,7 @@ public class radiodrop : MonoBehaviour
     {
         ebut.SetActive(false);
         MEF.active = false;
-        z = false;
+        started = false;
         Destroy(gameObject);
     }
 }

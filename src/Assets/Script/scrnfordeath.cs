@@ -46,13 +46,13 @@ public class scrnfordeath : MonoBehaviour
         yield return new WaitForSecondsRealtime(2f);
         next();
     }
-    private IEnumerator lordrep(GameObject gg, string v)
+    private IEnumerator lordrep(GameObject panel, string line)
     {
-        gg.SetActive(true);
-        gg.GetComponentInChildren<Text>().text = " ";
-        foreach (char c in v)
+        panel.SetActive(true);
+        panel.GetComponentInChildren<Text>().text = " ";
+        foreach (char c in line)
         {
-            gg.GetComponentInChildren<Text>().text += c;
+            panel.GetComponentInChildren<Text>().text += c;
             audioSource.PlayOneShot(audioClip);
             yield return new WaitForSecondsRealtime(0.02f);
         }

@@ -10,7 +10,7 @@ public class smalldialogue : MonoBehaviour
     public GameObject MEF;
     [SerializeField] 
     public GameObject NXPSD;
-    private int z;
+    private int entered;
     private bool startdialogue;
     public NodeT[] Node;
     private int currentnode;
@@ -23,7 +23,7 @@ public class smalldialogue : MonoBehaviour
     {
         if (collider.GetComponent<CH_movement>())
         {
-            z = 1;
+            entered = 1;
         }
     }
 
@@ -61,7 +61,7 @@ public class smalldialogue : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (!startdialogue && z == 1)
+        if (!startdialogue && entered == 1)
         {
             startdialogue = true;
             loaddialogue();

@@ -17,7 +17,7 @@ public class surrealmonologue : MonoBehaviour
     public GameObject canvasforparent;
     public Sprite spriteforimage;
     public Font font;
-    private bool z;
+    private bool started;
     public GameObject NXPSD;
     public Imageparameters[] Node;
     private int i=0;
@@ -30,10 +30,10 @@ public class surrealmonologue : MonoBehaviour
 
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
-        if (collider.GetComponent<CH_movement>() && !z)
+        if (collider.GetComponent<CH_movement>() && !started)
         {
             canvasforparent.active = true;
-            z = true;
+            started = true;
             CreateImage();
         }
     }

@@ -8,7 +8,7 @@ public class laserminigame : MonoBehaviour
 {
     public GameObject laser;
     molbplayer character;
-    bool z;
+    bool deadly;
     GameObject player;
     public AudioSource audios;
     public AudioClip clip;
@@ -16,7 +16,7 @@ public class laserminigame : MonoBehaviour
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
         character = collider.GetComponent<molbplayer>();
-        if (character && z)
+        if (character && deadly)
         {
             Destroy(GameObject.FindGameObjectWithTag("minigamemolb"));
             StopAllCoroutines();
@@ -63,12 +63,12 @@ public class laserminigame : MonoBehaviour
 
             yield return new WaitForSeconds(0.05f);
         }
-        z = true;
+        deadly = true;
 
     }
     IEnumerator invisible()
     {
-        z = false;
+        deadly = false;
         for (float i = 1f; i > 0f; i = i - 0.05f)
         {
             Color a = laser.GetComponent<Image>().color;

@@ -11,7 +11,7 @@ public class podborwep : MonoBehaviour
 
     public NodeT[] Node;
     private int currentnode = 0;
-    private bool z = false;
+    private bool picked = false;
     public AudioSource audioSource;
     public AudioClip audioClip;
     public GameObject textannot;
@@ -29,9 +29,9 @@ public class podborwep : MonoBehaviour
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
         CH_movement character = collider.GetComponent<CH_movement>();
-        if (character && !z)
+        if (character && !picked)
         {
-            z = true;
+            picked = true;
             textannot.SetActive(true);
             audioSource.PlayOneShot(podbor);
             texting();
@@ -44,27 +44,27 @@ public class podborwep : MonoBehaviour
     {
         if (n == 1)
         {
-            ch_s.Unlook(4);
+            ch_s.Unlock(4);
             wmb.EnableUzi();
         }
         else if (n == 2)
         {
-            ch_s.Unlook(1);
+            ch_s.Unlock(1);
             wmb.EnableGlock();
         }
         else if (n == 3)
         {
-            ch_s.Unlook(3);
+            ch_s.Unlock(3);
             wmb.EnableSnipe();
         }
         else if (n == 4)
         {
-            ch_s.Unlook(0);
+            ch_s.Unlock(0);
             wmb.EnableAK();
         }
         else if (n == 5)
         {
-            ch_s.Unlook(5);
+            ch_s.Unlock(5);
             wmb.EnableBazooka();
         }
     }
@@ -76,7 +76,7 @@ public class podborwep : MonoBehaviour
             NXPSD.GetComponentInChildren<Text>().text = "";
             Destroy(anothermonologue);
         }
-        if (z == true)
+        if (picked == true)
         {
             NXPSD.active = true;
             if (currentnode < Node.Length)
@@ -90,7 +90,7 @@ public class podborwep : MonoBehaviour
             else
             {
                 NXPSD.active = false;
-                z = false;
+                picked = false;
 
                 Destroy(this.gameObject);
                 Destroy(textannot);

@@ -74,9 +74,9 @@ public class molbheart : MonoBehaviour
     {
 
 
-        ballbullet character = collider.GetComponent<ballbullet>();
+        ballbullet bullet = collider.GetComponent<ballbullet>();
 
-        if (character)
+        if (bullet)
         {
             audioSource.PlayOneShot(audioClip);
             health--;

@@ -24,8 +24,8 @@ public class moleball : MonoBehaviour
             GeneralFunctions.ActivateDeathScene();
         }
 
-        ballbullet ballbullletcolider = collider.GetComponent<ballbullet>();
-        if (ballbullletcolider)
+        ballbullet bullet = collider.GetComponent<ballbullet>();
+        if (bullet)
         {
             ballsource2.Stop();
             ballsource.PlayOneShot(balldie);

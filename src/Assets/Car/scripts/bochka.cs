@@ -24,9 +24,9 @@ public class bochka : Obstacle
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        MASHINA m = collision.GetComponent<MASHINA>();
+        MASHINA car = collision.GetComponent<MASHINA>();
 
-        if(m)
+        if(car)
         {
             Instantiate(vzriv, transform.position, transform.rotation);
             Destroy(this.gameObject);

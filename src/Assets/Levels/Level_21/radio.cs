@@ -15,7 +15,7 @@ public class radio : MonoBehaviour
     public GameObject MEF;
     public GameObject phone;
     public Animator mefanim;
-    bool z;
+    bool called;
     public NodeT[] Node;
     private int currentnode;
     bool dialogonGame = true;
@@ -25,14 +25,14 @@ public class radio : MonoBehaviour
 
 
         CH_movement character = collider.GetComponent<CH_movement>();
-        MASHINA character2 = collider.GetComponent<MASHINA>();
+        MASHINA car = collider.GetComponent<MASHINA>();
 
-        if (character || character2)
+        if (character || car)
         {
-            if (!z)
+            if (!called)
             {
                 phone.SetActive(true);
-                z = true;
+                called = true;
                 audioSource.PlayOneShot(radiocall);
                 Invoke("rad", 5f);
             }
@@ -92,7 +92,7 @@ public class radio : MonoBehaviour
         audioSource.PlayOneShot(conection);
 
 
-        if (z == true)
+        if (called == true)
         {
             phone.SetActive(false);
             MEF.SetActive(true);
@@ -130,7 +130,7 @@ public class radio : MonoBehaviour
         NXPSD.SetActive(false);
         MEF.SetActive(false);
 
-        z = false;
+        called = false;
         PlayerInputManager.PlayerInput.Player.DialogonGame.performed -= Skip;
         Destroy(this.gameObject, 1f);
     }

@@ -73,11 +73,11 @@ public class ch20settings : MonoBehaviour
     }
     void OnTriggerEnter2D(Collider2D collision)
     {
-        AMMO tag = collision.GetComponent<AMMO>();
-        if (tag)
+        AMMO ammo = collision.GetComponent<AMMO>();
+        if (ammo)
         {
             pg.PlayOneShot(opa);
-            tag.destr();
+            ammo.destr();
         }
     }
 }

@@ -14,11 +14,11 @@ public class vertoletqte : MonoBehaviour
 
     public DorogaLvl5 gen;
 
-    private bool l;
+    private bool inRange;
 
     private Transform mashina;
-    private Slider sl;
-    private bool b;
+    private Slider slider;
+    private bool boarded;
 
     public GameObject canvas;
     public SpriteRenderer chel;
@@ -39,11 +39,11 @@ public class vertoletqte : MonoBehaviour
 
     private void Interaction()
     {
-        if (l && !b)
+        if (inRange && !boarded)
         {
             mashina.GetComponent<MASHINA>().onvert=true;
-            b = true;
-            l = true;
+            boarded = true;
+            inRange = true;
             speed = +25f;
             
             chel.enabled = true;
@@ -62,31 +62,31 @@ public class vertoletqte : MonoBehaviour
 
         mashina = GameObject.FindGameObjectWithTag("Player").transform;
             
-        sl = canvas.GetComponentInChildren<Slider>();
+        slider = canvas.GetComponentInChildren<Slider>();
     }
 
     void Update()
     {
         transform.position = Vector3.MoveTowards(transform.position, transform.position + transform.right, speed * Time.deltaTime);
 
-        if(Mathf.Abs(transform.position.x - mashina.position.x) < distance && !b)
+        if(Mathf.Abs(transform.position.x - mashina.position.x) < distance && !boarded)
         {
-            l = true;
+            inRange = true;
         }
 
-        if (transform.position.x > mashina.position.x + distance && !b)
+        if (transform.position.x > mashina.position.x + distance && !boarded)
         {
-            l = false;
+            inRange = false;
         }
 
-        if(!l && !b)
+        if(!inRange && !boarded)
         {
             canvas.SetActive(false);
         }
-        else if(l && !b)
+        else if(inRange && !boarded)
         {
             canvas.SetActive(true);
-            sl.value = (mashina.position.x+distance - transform.position.x)/(2*distance);
+            slider.value = (mashina.position.x+distance - transform.position.x)/(2*distance);
         }
 
     }

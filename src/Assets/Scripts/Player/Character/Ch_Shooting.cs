@@ -37,11 +37,11 @@ public class Ch_Shooting : Character
         set => animator.SetInteger("Gun_State", (int)value);
     }
 
-    public void Unlook(byte i)
+    public void Unlock(byte i)
     {
         weapons[i].Unlock();
     }
-    private void UnlookAll()
+    private void UnlockAll()
     {
         foreach (Weapon element in weapons)
         { 
@@ -84,7 +84,7 @@ public class Ch_Shooting : Character
         
                     
         currentWeap = 2;
-        UnlookAll();
+        UnlockAll();
         rkt = Resources.Load<rocket>("beta_rocket");
         bullet = Resources.Load<Bullet>("Bullet");
         gilza = Resources.Load<Gilza>("Gilza");
@@ -495,8 +495,8 @@ public class Ch_Shooting : Character
                 b.Parent = gameObject;
                 float rp1 = (float)(Math.Cos(angle / 180 * Math.PI));
                 float rp2 = (float)(Math.Sin(angle / 180 * Math.PI));
-                Vector3 ness = new Vector3(rp1 * (sprite.flipX ? -1 : 1), rp2 * (sprite.flipX ? -1 : 1), 0);
-                b.Direction2 = ness;
+                Vector3 rocketDirection = new Vector3(rp1 * (sprite.flipX ? -1 : 1), rp2 * (sprite.flipX ? -1 : 1), 0);
+                b.Direction2 = rocketDirection;
             }
             
             Invoke("sh0", weapons[currentWeap].Rate);
