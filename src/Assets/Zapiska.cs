@@ -109,6 +109,6 @@ public class Zapiska : TargetObject
 	{
 		currentnode = 0;
 		zapiska.SetActive(false);
-		zapiska.GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f);
+		zapiska.GetComponent<RectTransform>().localPosition = Vector3.zero;
 	}
 }

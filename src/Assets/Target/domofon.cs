@@ -76,7 +76,7 @@ public class domofon : TargetObject
 
     private void ext()
     {
-        dom.GetComponent<RectTransform>().localPosition = new Vector3(0,0);
+        dom.GetComponent<RectTransform>().localPosition = Vector3.zero;
         dom.SetActive(false);
         Destroy(gameObject.GetComponent<BoxCollider2D>());
         Destroy(animator, 1);
@@ -84,7 +84,7 @@ public class domofon : TargetObject
 
     private void xt()
     {
-        dom.GetComponent<RectTransform>().localPosition = new Vector3(0,0);
+        dom.GetComponent<RectTransform>().localPosition = Vector3.zero;
         dom.SetActive(false);
     }
 }
