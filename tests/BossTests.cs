@@ -100,7 +100,8 @@ public class BossTests
         Assert.True(boss.animator.GetBool("weakness2") && boss.slider.gameObject.activeSelf && shield.animator.GetBool("destroyshield"));
         boss.allowd();
         Spawn("Bullet", boss);
-        Assert.True(boss.animator.GetBool("death") && boss.GetComponent<ibarruryplacer>().ded && !boss.slider.gameObject.activeSelf);
+        Spawn("Bullet", boss);
+        Assert.True(boss.animator.GetBool("death") && boss.health == 0 && boss.GetComponent<ibarruryplacer>().ded && !boss.slider.gameObject.activeSelf);
         Assert.Same(boss.parentwep.transform, boss.wep.transform.parent);
         Assert.True(boss.wep.activeSelf);
         Host.Run(3.1f);
@@ -129,6 +130,10 @@ public class BossTests
         light.AddComponent<ibarrurylight>();
         Host.Step();
         Assert.Single(GameObject.FindGameObjectsWithTag("died"));
+        Spawn("Bullet", shield);
+        Object.Instantiate(boss.ibarruryball, shield.transform.position, Quaternion.identity);
+        Host.Run(0.3f);
+        Assert.False(shield.spriteRenderer.enabled);
     }
 
     [Fact]

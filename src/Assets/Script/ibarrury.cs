@@ -119,6 +119,7 @@ public class ibarrury : Unit
         if (bullet && allow && stage22)
         {
             slider.gameObject.SetActive(false);
+            allow = false;
             health -= 1;
             transform.GetComponent<ibarruryplacer>().ded = true;
             animator.SetTrigger("death");

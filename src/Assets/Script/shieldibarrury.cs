@@ -15,9 +15,9 @@ public class shieldibarrury : Unit
     
     protected virtual void OnTriggerEnter2D(Collider2D collider)
     {
-        StopAllCoroutines();
         if (collider.GetComponent<Bullet>())
         {
+            StopAllCoroutines();
             audioSource.PlayOneShot(block);
             if (!show)
             {
