@@ -203,7 +203,7 @@ public class CarTests
             heli = Go("Helicopter").AddComponent<vertoletqte>();
             heli.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
             heli.transform.position = new Vector3(-5f, 10f);
-            (heli.gen, heli.canvas, heli.chel1, heli.cmb) = (Generator(100f), Go("QTE", null, false), Go("Rope"), Go("HeliCam").AddComponent<CinemachineVirtualCamera>());
+            (heli.gen, heli.canvas, heli.chel1, heli.cmb) = (Generator(100f), Go("QTE"), Go("Rope"), Go("HeliCam").AddComponent<CinemachineVirtualCamera>());
             Add<Slider>("Bar", heli.canvas.transform);
             (heli.chel, heli.mash, heli.mashinaWWChel) = (Add<SpriteRenderer>("Man"), car.GetComponent<SpriteRenderer>(), new Sprite());
             heli.chel.enabled = false;

@@ -61,7 +61,7 @@ public class MolbTests
         }, "Molb");
     }
 
-    static string Lord => game.LORD.GetComponentInChildren<Text>().text;
+    static string Lord => game.LORD.GetComponentInChildren<Text>(true).text;
 
     [Fact]
     public void SubGamesRunInOrderWithTheLordsPhraseTypedIn()

@@ -296,6 +296,7 @@ public class StoryTests
         Level(() =>
         {
             p = Talk<podborwep>();
+            p.NXPSD.SetActive(true);
             (p.Player, p.activatewep, p.puk, p.Node) = (Hero, 1, p.GetComponent<SpriteRenderer>(), Lines(("Got it", true, 0.5f)));
             p.wmb = Go("Menus").AddComponent<WeapMenu>();
             (p.wmb.butak, p.wmb.butglock, p.wmb.butsnipe, p.wmb.butbazooka, p.wmb.butuzi, p.wmb.WeaponMenu) = (Go("A"), Go("G"), Go("S"), Go("B"), Go("U", null, false), Go("M", null, false));

@@ -85,7 +85,7 @@ namespace UnityEngine
             return c;
         }
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
 
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
@@ -98,13 +98,14 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
+            if (!includeInactive && !gameObject.activeInHierarchy) return default;
             var own = GetComponent<T>();
             if (own != null) return own;
-            foreach (var child in transform.children.Where(c => c.gameObject.activeSelf))
+            foreach (var child in transform.children)
             {
-                var found = child.GetComponentInChildren<T>();
+                var found = child.GetComponentInChildren<T>(includeInactive);
                 if (found != null) return found;
             }
             return default;

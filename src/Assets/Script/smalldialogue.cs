@@ -44,8 +44,8 @@ public class smalldialogue : MonoBehaviour
             if (currentnode+1 == Node.Length)
             {
 
-                NXPSD.GetComponentInChildren<Text>().text = " ";
-                MEF.GetComponentInChildren<Text>().text = " ";
+                NXPSD.GetComponentInChildren<Text>(true).text = " ";
+                MEF.GetComponentInChildren<Text>(true).text = " ";
                 NXPSD.active = false;
                 MEF.active = false;
                 ebut.SetActive(false);
@@ -75,7 +75,7 @@ public class smalldialogue : MonoBehaviour
             MEF.active = true;
             NXPSD.active = false;
             StartCoroutine(writingMEF());
-            NXPSD.GetComponentInChildren<Text>().text = " ";
+            NXPSD.GetComponentInChildren<Text>(true).text = " ";
 
         }
         else
@@ -83,7 +83,7 @@ public class smalldialogue : MonoBehaviour
             NXPSD.active = true;
             MEF.active = false;
             StartCoroutine(writingNXPSD());
-            MEF.GetComponentInChildren<Text>().text = " ";
+            MEF.GetComponentInChildren<Text>(true).text = " ";
         }
     }
 

@@ -41,8 +41,8 @@ public class matsubadiologue : MonoBehaviour
         {
             if (currentnode + 1 == Node.Length)
             {
-                NXPSD.GetComponentInChildren<Text>().text = " ";
-                MEF.GetComponentInChildren<Text>().text = " ";
+                NXPSD.GetComponentInChildren<Text>(true).text = " ";
+                MEF.GetComponentInChildren<Text>(true).text = " ";
                 NXPSD.SetActive(false);
                 MEF.SetActive(false);
                 ebut.SetActive(false);
@@ -87,7 +87,7 @@ public class matsubadiologue : MonoBehaviour
             MEF.SetActive(true);
             NXPSD.SetActive(false);
             StartCoroutine(writingMEF());
-            NXPSD.GetComponentInChildren<Text>().text = " ";
+            NXPSD.GetComponentInChildren<Text>(true).text = " ";
             
         }
         else
@@ -95,7 +95,7 @@ public class matsubadiologue : MonoBehaviour
             NXPSD.SetActive(true);
             MEF.SetActive(false);
             StartCoroutine(writingNXPSD());
-            MEF.GetComponentInChildren<Text>().text = " ";
+            MEF.GetComponentInChildren<Text>(true).text = " ";
         }
     }
     IEnumerator writingNXPSD()
