@@ -51,7 +51,7 @@ public class MenuTests
     {
         Game.Start(() =>
         {
-            PlayerPrefs.SetFloat("MusicVolume", 1f);
+            PlayerPrefs.SetFloat("MusicVolume", 0f);
             PlayerPrefs.SetFloat("EffectsVolume", 0.1f);
             PlayerPrefs.SetInt("MotionBlurActivated", 1);
             PlayerPrefs.SetInt("GrainActivated", 1);
@@ -60,7 +60,7 @@ public class MenuTests
         var s = Game.Find<ApplySettings>();
         s.audioController.GetFloat("MusicVol", out float music);
         s.audioController.GetFloat("FXVol", out float fx);
-        Assert.Equal(0.01f, music, 4);
+        Assert.Equal(-209.99f, music, 2);
         Assert.Equal(-29.99f, fx, 4);
         Assert.Equal(new[] { false, true, false, true }, new VolumeComponent[] { Get<Bloom>(s.profile), Get<MotionBlur>(s.profile), Get<Vignette>(s.profile), Get<FilmGrain>(s.profile) }.Select(c => c.active));
     }
@@ -114,12 +114,17 @@ public class MenuTests
     }
 
     [Fact]
-    public void SettingsScreenTreatsBothVolumesAtZeroAsFull()
+    public void SettingsScreenTreatsBothVolumesAtZeroAsFullAndOneAsSilent()
     {
         Settings s = null;
         Game.Start(() => s = SettingsScreen(), "Settings");
         s.gameObject.SetActive(true);
         Assert.Equal((1f, 1f, "100%"), (s.musicSlider.value, s.FXSlider.value, s.ef_value.GetComponent<Text>().text));
+        PlayerPrefs.SetFloat("MusicVolume", 0f);
+        s.gameObject.SetActive(false);
+        s.gameObject.SetActive(true);
+        s.audioController.GetFloat("MusicVol", out float music);
+        Assert.Equal(-209.99f, music, 2);
     }
 
     [Fact]

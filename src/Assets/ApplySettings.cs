@@ -17,8 +17,8 @@ public class ApplySettings : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        audioController.SetFloat("MusicVol", Mathf.Log10(PlayerPrefs.GetFloat("MusicVolume"))*30 + 0.01f);
-        audioController.SetFloat("FXVol", Mathf.Log10(PlayerPrefs.GetFloat("EffectsVolume"))*30 + 0.01f);
+        audioController.SetFloat("MusicVol", Mathf.Log10(PlayerPrefs.GetFloat("MusicVolume") + Settings.offsetSlider)*30 + 0.01f);
+        audioController.SetFloat("FXVol", Mathf.Log10(PlayerPrefs.GetFloat("EffectsVolume") + Settings.offsetSlider)*30 + 0.01f);
 
         SetBloom();
         SetBlur();

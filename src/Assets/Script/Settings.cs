@@ -26,7 +26,7 @@ public class Settings : MonoBehaviour
     private FilmGrain grain;
     private Vignette vignette;
     private MotionBlur blur;
-    private const float offsetSlider = 0.0000001f;
+    public const float offsetSlider = 0.0000001f;
 
 
     private void OnEnable()
@@ -55,8 +55,8 @@ public class Settings : MonoBehaviour
         SetVignette();
         SetGrain();
 
-        audioController.SetFloat("MusicVol", Mathf.Log10(Music_vol) * 30 + 0.01f);
-        audioController.SetFloat("FXVol", Mathf.Log10(FX_vol) * 30 + 0.01f);
+        audioController.SetFloat("MusicVol", Mathf.Log10(Music_vol + offsetSlider) * 30 + 0.01f);
+        audioController.SetFloat("FXVol", Mathf.Log10(FX_vol + offsetSlider) * 30 + 0.01f);
     }
 
     // Update is called once per frame
