@@ -115,7 +115,9 @@ public class StoryTests
         Host.Run(0.5f);
         Assert.InRange(c.image.GetComponent<Image>().color.a, 0.25f, 0.35f);
         Game.Key("space");
-        Assert.Equal(shown, text.text);
+        Host.Run(0.5f);
+        Assert.Equal((shown, true), (text.text, c.bute.activeSelf));
+        Assert.InRange(c.image.GetComponent<Image>().color.a, 0.5f, 0.6f);
         Game.Key("space");
         Assert.True(c.loadpan.activeSelf);
         Host.Step(3);

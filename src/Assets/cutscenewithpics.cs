@@ -44,6 +44,7 @@ public class cutscenewithpics : MonoBehaviour
 
     private bool isAffected;
     private bool next;
+    private Coroutine typing;
     // Start is called before the first frame update
     void Start()
     {
@@ -53,7 +54,7 @@ public class cutscenewithpics : MonoBehaviour
         fieldoftext.SetActive(true);
         fieldoftext.GetComponent<Text>().font = font;
         fieldoftext.GetComponent<Text>().fontSize = 30;
-        StartCoroutine(writing());
+        typing = StartCoroutine(writing());
 
     }
 
@@ -71,7 +72,7 @@ public class cutscenewithpics : MonoBehaviour
             fieldoftext.GetComponent<Text>().font = font;
             fieldoftext.GetComponent<Text>().fontSize = 30;
 
-            StartCoroutine(writing());
+            typing = StartCoroutine(writing());
         
     }
     private IEnumerator writing()
@@ -195,7 +196,10 @@ public class cutscenewithpics : MonoBehaviour
             return;
 
         audioSource.PlayOneShot(butshot);
-        StopAllCoroutines();
+        if (next)
+            StopAllCoroutines();
+        else
+            StopCoroutine(typing);
 
 
 
@@ -315,6 +319,7 @@ public class cutscenewithpics : MonoBehaviour
         fieldoftext.GetComponent<Text>().text = text;
 
         next = true;
+        bute.SetActive(true);
 
 
         

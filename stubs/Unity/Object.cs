@@ -170,6 +170,7 @@ namespace UnityEngine
             Host.Advance(c);
             return c;
         }
+        public void StopCoroutine(Coroutine routine) => Host.coroutines.Remove(routine);
         public void StopAllCoroutines() => Host.coroutines.RemoveAll(c => c.owner == (object)this);
     }
 
