@@ -169,6 +169,7 @@ public class DIALOG : MonoBehaviour
         if (isAffected)
             return;
 
+        isAffected = true;
         StartCoroutine(GeneralFunctions.AsyncLoad(this, SceneToGo, loadpan, bar));
     }
     private bool isAffected;
