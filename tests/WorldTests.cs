@@ -288,6 +288,11 @@ public class WorldTests
         Host.Run(5f);
         Assert.Equal(2, Game.Count("drone"));
         Assert.Equal(new Vector3(10f, 10f), GameObject.FindGameObjectWithTag("drone").transform.position);
+        cam.transform.position = new Vector3(1f, -10f);
+        Host.Run(3f);
+        cam.transform.position = new Vector3(-1f, -10f);
+        Host.Run(0.5f);
+        Assert.InRange(cam.transform.eulerAngles.z, 83f, 86f);
     }
 
     [Fact]

@@ -68,9 +68,9 @@ public class SCRIPT_FOR_LASER : MonoBehaviour
 					sprite.flipY = false;
 					angle = Mathf.Atan((y - y1) / (x - x1)) / 3.1415f * 180f;
 				}
-				if (Mathf.Abs(angle - current_angle) > 1f && !isDirectable)
+				if (Mathf.Abs(Mathf.DeltaAngle(current_angle, angle)) > 1f && !isDirectable)
 				{
-					if (current_angle < angle)
+					if (Mathf.DeltaAngle(current_angle, angle) > 0f)
 					{
 						current_angle += angular_speed;
 					}
