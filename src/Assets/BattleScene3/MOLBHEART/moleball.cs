@@ -63,7 +63,7 @@ public class moleball : MonoBehaviour
 
     private void moveballs()
     {
-        ballsource2.Play();
+        if (!ballsource2.isPlaying) ballsource2.Play();
         molbball.GetComponent<RectTransform>().localPosition = Vector2.MoveTowards(molbball.GetComponent<RectTransform>().localPosition, player.GetComponent<RectTransform>().localPosition, speed * Time.deltaTime);
 
     }
