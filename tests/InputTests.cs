@@ -225,6 +225,8 @@ public class InputTests
         press("4");
         press("2");
         Assert.Equal("domdisappear", dom.animator.state);
+        WorldTests.HeroAt(-30f);
+        Assert.False(dom.buttonImage.gameObject.activeSelf);
         Host.Run(0.4f);
         Assert.False(dom.dom.activeSelf);
         Assert.Null(dom.GetComponent<BoxCollider2D>());

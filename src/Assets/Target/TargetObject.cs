@@ -20,7 +20,7 @@ public class TargetObject : InputDeviceChangeHandler
 
     private void OnTrigger(Collider2D collider, bool trigger)
     {
-        if (Enable && collider.GetComponent<CH_movement>())
+        if ((Enable || !trigger) && collider.GetComponent<CH_movement>())
         {
             buttonImage.gameObject.SetActive(trigger);
             Enter = trigger;
